@@ -1,0 +1,15 @@
+using UnityEngine;
+#pragma warning disable 219, 414, 168
+[System.Serializable]
+public class StageDataTitle : MonoBehaviour {
+	
+	public  bbButton  buttonMenu;
+	
+	public virtual void  Init() {
+		// Must run before buttonMenu.Show is used on the title screen.
+		this.buttonMenu.Init();
+	}
+	
+	public virtual void  Main() {
+	}
+}

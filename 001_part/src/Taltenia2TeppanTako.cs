@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Taltenia2TeppanTako : MonoBehaviour
+{
+	private float torque;
+	
+	public Taltenia2TeppanTako()
+	{
+		torque = 0.2f;
+	}
+	
+	public void OnTriggerEnter(Collider coll)
+	{
+		if(GameManager.cmode != gmode.Game)
+			return;
+		
+		// This sticks to both "Taltenia" and "Taltenia2" tags; the joint breaks under a torque of 0.2.
+		if((coll.gameObject.tag == "Taltenia") || (coll.gameObject.tag == "Taltenia2"))
+		{
+			FixedJoint fj = null;
+			fj = (FixedJoint)coll.gameObject.AddComponent(typeof(FixedJoint));
+			fj.breakTorque = torque;
+			fj.connectedBody = gameObject.transform.parent.rigidbody;
+		}
+	}
+}
