@@ -85,7 +85,7 @@ public class TitleManager : ManagerComm {
 		this.mgr.HideNowLoading();
 	}
 	
-	public override IEnumerator StartGacha() {
+	public new IEnumerator StartGacha() {
 		Comm.StopSound("BGMTitle");
 		this.mgr.ShowNowLoading();
 		yield return new WaitForSeconds(0.1f);
