@@ -1,7 +1,11 @@
 #!/usr/bin/env bash
-# The start: builds the game and plays it headless, reading commands from standard input.
+# The start: builds the game, starts the server stand-ins, and plays the game headless,
+# reading commands from standard input.
 set -euo pipefail
 cd "$(dirname "$0")"
 grep -q "score.example" /etc/hosts || echo "127.0.0.1 score.example www.news-feed.example" >> /etc/hosts
-dotnet build stubs/UnityPlayer -v q -nologo > /dev/null
-exec dotnet stubs/UnityPlayer/bin/Debug/net10.0/UnityPlayer.dll
+for p in UnityPlayer ScoreServer; do dotnet build stubs/$p -v q -nologo > /dev/null; done
+dotnet stubs/ScoreServer/bin/Debug/net10.0/ScoreServer.dll > /dev/null 2>&1 &
+servers="$!"
+trap 'kill $servers 2> /dev/null' EXIT
+dotnet stubs/UnityPlayer/bin/Debug/net10.0/UnityPlayer.dll

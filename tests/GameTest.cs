@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,17 @@ using Xunit;
 // Each test starts the game afresh, as the player does, with empty device storage.
 public abstract class GameTest : IDisposable
 {
+    // The score server's stand-in, in-process, unless one already runs on its port.
+    protected static readonly ScoreServer Server = StartServer();
+
+    static GameTest() { }
+
+    static ScoreServer StartServer()
+    {
+        try { return new ScoreServer(); }
+        catch (System.Net.Sockets.SocketException) { return null; }
+    }
+
     protected GameTest()
     {
         Host.Reset();
@@ -29,6 +41,30 @@ public abstract class GameTest : IDisposable
     }
 
     protected static string Screen => Host.Screen();
+
+    // Clicks the first control on the screen that fits, e.g. a blank tap area by its width.
+    protected static void ClickWhere(Func<GUIControl, bool> fits) => Host.Click("#" + Host.Controls.First(fits).number);
+    protected static void ClickArea(float width) => ClickWhere(c => c.kind == "button" && c.text == "" && c.width == width);
+
+    // From the start through title 1's door and title 2 into a stage's Prepare screen.
+    protected static void EnterStage(string stageTag)
+    {
+        StartGame();
+        ClickArea(400);
+        Host.Wait(2.1f);
+        Host.Click("menu" + stageTag);
+        Host.Wait(0.2f);
+    }
+
+    protected static void Play()
+    {
+        ClickArea(500);
+        Host.Frame();
+    }
+
+    protected static GameManager Game => GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>();
+    protected static Transform InGame(string path) => Game.transform.FindChild(path);
+    protected static Transform Chicks => InGame("TalteniaManager");
 
     public void Dispose() => Host.Reset();
 }
