@@ -56,6 +56,27 @@ public abstract class GameTest : IDisposable
         Host.Wait(0.2f);
     }
 
+    // Back to title 2 and into another stage, as the program does it.
+    protected static void SwitchStage(string stageTag)
+    {
+        Game.BackToTitle(tmode.Title2);
+        Host.Frame(2);
+        Host.Click("menu" + stageTag);
+        Host.Wait(0.2f);
+    }
+
+    // Drops chicks until the named one is out.
+    protected static Transform DropUntil(string chick)
+    {
+        for (int i = 0; i < 20; i++)
+        {
+            Host.Tap(320, 800);
+            Transform t = Chicks.FindChild(chick);
+            if (t != null) return t;
+        }
+        throw new InvalidOperationException(chick + " never came");
+    }
+
     protected static void Play()
     {
         ClickArea(500);

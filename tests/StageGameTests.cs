@@ -20,7 +20,7 @@ public class StageGameTests : GameTest
         Host.Wait(1);
         Assert.False(InGame("Morisoba(Clone)/Futa").gameObject.activeSelf);
         Host.Wait(1);
-        Assert.Equal(3 * 1.1f, InGame("Morisoba(Clone)/Soba").position.y, 2);
+        Assert.Equal(3, InGame("Morisoba(Clone)/Soba").position.y, 2);
 
 
         Manager.isvBackModel = 0;

@@ -59,16 +59,19 @@ public static class Comm {
 		return obj;
 	}
 
+	/// <summary>
+	/// Tweens to a world position; callers give targets computed from transform.position.
+	/// </summary>
 	public static void TweenPosition(GameObject obj, Vector3 position, float time) {
-		iTween.MoveTo(obj, iTween.Hash("position", position, "time", time, "islocal", true));
+		iTween.MoveTo(obj, iTween.Hash("position", position, "time", time));
 	}
 
 	/// <summary>
 	/// Moves by move and turns to rotation over time, then sends method to target.
 	/// </summary>
 	public static void Tween(GameObject obj, Vector3 move, Vector3 rotation, float time, GameObject target, string method) {
-		iTween.MoveTo(obj, iTween.Hash("position", obj.transform.localPosition + move, "time", time, "islocal", true, "oncomplete", method, "oncompletetarget", target));
-		iTween.RotateTo(obj, iTween.Hash("x", rotation.x, "y", rotation.y, "z", rotation.z, "time", time, "islocal", true));
+		iTween.MoveTo(obj, iTween.Hash("position", obj.transform.position + move, "time", time, "oncomplete", method, "oncompletetarget", target));
+		iTween.RotateTo(obj, iTween.Hash("x", rotation.x, "y", rotation.y, "z", rotation.z, "time", time));
 	}
 
 	public static void CallTwitter(string escapedText) {

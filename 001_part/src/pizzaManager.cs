@@ -25,6 +25,7 @@ public class pizzaManager : MonoBehaviour
 	public void Awake() {
 		// The inspector array is shared statically so every pieceTrigger can read it.
 		pizzaUpHeight = this._pizzaUpHeight;
+		shuffle(pizzaUpHeight);
 		GameObject g = null;
 		for (int i = 0; i < this.piece.Length; i++) {
 			g = this.piece[i].transform.FindChild("Trigger").gameObject;

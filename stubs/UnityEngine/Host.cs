@@ -79,8 +79,14 @@ namespace UnityEngine
             Frame();
         }
 
-        static GameObject Named(string name) =>
-            Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name) ?? throw new ArgumentException("no active object " + name);
+        // An active object by its name, or by a path below one ("piece2/Trigger").
+        static GameObject Named(string name)
+        {
+            string[] path = name.Split('/', 2);
+            return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.name == path[0])
+                .Select(g => path.Length == 1 ? g : g.transform.FindChild(path[1])?.gameObject)
+                .FirstOrDefault(g => g != null && g.activeInHierarchy) ?? throw new ArgumentException("no active object " + name);
+        }
 
         // The next raycast hits the named object's collider; a tap at the screen's centre casts it.
         public static void Hit(string name)

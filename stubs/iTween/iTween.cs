@@ -11,7 +11,7 @@ public class iTween : MonoBehaviour
     public enum LoopType { none, pingPong }
 
     bool rotate, local, pingPong;
-    float time, delay, elapsed;
+    float time, delay, startTime;
     EaseType ease = EaseType.easeOutExpo;
     Hashtable args;
     Vector3 from, to;
@@ -41,6 +41,8 @@ public class iTween : MonoBehaviour
         t.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0;
         if (args["easetype"] != null) t.ease = (EaseType)Enum.Parse(typeof(EaseType), args["easetype"].ToString());
         t.pingPong = args["looptype"]?.ToString() == LoopType.pingPong.ToString();
+        t.startTime = Time.time;
+        if (t.delay == 0) t.Begin();
     }
 
     Vector3 Current() => rotate ? (local ? transform.localEulerAngles : transform.eulerAngles) : (local ? transform.localPosition : transform.position);
@@ -69,18 +71,19 @@ public class iTween : MonoBehaviour
         else transform.position = v;
     }
 
+    // Runs over game time from the call: it reaches the end in the frame its time is up.
     void Update()
     {
-        elapsed += Time.deltaTime;
-        if (elapsed < delay) return;
+        float elapsed = Time.time - startTime - delay;
+        if (elapsed < -1e-4f) return;
         if (!begun) Begin();
-        float t = time > 0 ? Mathf.Clamp01((elapsed - delay) / time) : 1;
+        float t = time > 0 && elapsed < time - 1e-4f ? Mathf.Clamp01(elapsed / time) : 1;
         Apply(t);
         if (t < 1) return;
         if (pingPong)
         {
             (from, to) = (to, from);
-            elapsed = delay;
+            startTime = Time.time - delay;
             return;
         }
         Destroy(this);
