@@ -26,9 +26,13 @@ public static class GachaComm {
 		return piyos.OrderBy(p => p.GetComponent<TalteniaDataGacha>().piyolist_idx).ToArray();
 	}
 
+	/// <summary>
+	/// The instance keeps the prefab's name and reads its names and saved count afresh.
+	/// </summary>
 	public static GameObject InstantiateTalteniaGacha(GameObject prefab, Vector3 position, Vector3 scale, Quaternion rotation, GameObject parent) {
 		GameObject obj = (GameObject)Object.Instantiate(prefab, position, rotation);
 		obj.name = prefab.name;
+		obj.GetComponent<TalteniaDataGacha>().Init();
 		obj.transform.parent = parent.transform;
 		obj.transform.localScale = scale;
 		return obj;
