@@ -92,4 +92,35 @@ public class TitleTests : GameTest
         Assert.Equal(1, Manager.nextTalteniaPosition);
         Assert.Equal(0, Manager.isvBackModel);
     }
+
+    [Fact]
+    public void Title2OffersEachStageTheDrawAndTheBookAndStartsTheirManagers()
+    {
+        PlayerPrefs.SetInt("gachaTotalCount", 7);
+        StartGame();
+        OpenDoor();
+        Host.Wait(2.1f);
+        Assert.Equal(new[] { "menuDon", "menuMorisoba", "menuTako", "menuBurger", "menuCake", "menuBento", "menuYamucha", "menuPizza" },
+            Host.Controls.Where(c => c.text.StartsWith("menu")).Select(c => c.text));
+        Assert.Contains("label \"Capusle toy 7Times\" (GachaLabel)", Screen);
+
+        Host.Click("menuTako");
+        Transform nowLoading = Comm.GetManager().transform.FindChild("NowLoading");
+        Assert.True(nowLoading.gameObject.activeSelf);
+        Assert.False(Comm.GetManager().transform.FindChild("Sound/BGMTitle").GetComponent<AudioSource>().isPlaying);
+        Host.Wait(0.1f);
+        Assert.False(nowLoading.gameObject.activeSelf);
+        Assert.Equal("Tako", Game.GetSageTag());
+
+        Game.BackToTitle(tmode.Title2);
+        Host.Frame(2);
+        Host.Click("buttonGacha");
+        Host.Wait(0.1f);
+        Assert.NotNull(GameObject.FindGameObjectWithTag("GachaManager"));
+        Host.Click("buttonBack");
+        Host.Click("buttonTalteniaNote");
+        Host.Wait(0.1f);
+        Assert.NotNull(GameObject.FindGameObjectWithTag("TalteniaListManager"));
+        Assert.Null(GameObject.FindGameObjectWithTag("TitleManager"));
+    }
 }
