@@ -9,11 +9,11 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     // The score server's stand-in, in-process, unless one already runs on its port.
-    protected static readonly ScoreServer Server = StartServer();
+    protected static ScoreServer Server = StartServer();
 
     static GameTest() { }
 
-    static ScoreServer StartServer()
+    protected static ScoreServer StartServer()
     {
         try { return new ScoreServer(); }
         catch (System.Net.Sockets.SocketException) { return null; }

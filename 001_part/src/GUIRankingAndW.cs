@@ -157,9 +157,9 @@ public class GUIRankingAndW : GUIComm {
 			GUILayout.Space(20f);
 			if (ans != null) {
 			
-				// Needs more than 20 entries, because indices 0 to 19 are read. With 20 or fewer
-				// it shows the "preparing" message instead.
-				if (ans.Scores.Length > 20) {
+				// Needs 20 entries, because indices 0 to 19 are read. With fewer it shows the
+				// "preparing" message instead.
+				if (ans.Scores.Length >= 20) {
 					// Two columns: row i shows rank i+1 on the left and rank i+11 on the right.
 					// For example, row 0 is No.1 and No.11.
 					for (int i = 0; i < 10; i++) {
