@@ -11,7 +11,16 @@ public abstract class GameTest : IDisposable
     // The score server's stand-in, in-process, unless one already runs on its port.
     protected static ScoreServer Server = StartServer();
 
+    // The news site's stand-in on port 80, unless one already runs there.
+    protected static NewsSite News = StartNews();
+
     static GameTest() { }
+
+    protected static NewsSite StartNews()
+    {
+        try { return new NewsSite(); }
+        catch (System.Net.HttpListenerException) { return null; }
+    }
 
     protected static ScoreServer StartServer()
     {
@@ -25,6 +34,8 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
         UnityEngine.Random.InitState(7);
+        TalteniaNewsRSSLoder.isLoadRSS = false;
+        TalteniaNewsRSSLoder.news = null;
     }
 
     protected static void StartGame(string lang = "en_US.UTF-8")
