@@ -73,6 +73,21 @@ public class GameOverTests : GameTest
     }
 
     [Fact]
+    public void AnExactBigScoreBelowTheTopThreeDropsItsBigChick()
+    {
+        for (int i = 0; i < 3; i++) PlayerPrefs.SetInt("highScoreAdvanceDonNo" + i, 30);
+        PlayAndGiveUp("Don", 7);
+        Assert.Equal(3, Game.GetPersonalRank());
+        Assert.Equal(0, Game.GetBigTalteniaIdx());
+        Host.Click("buttonBomb");
+        Host.Wait(4.1f);
+        Transform big = Chicks.GetChild(Chicks.childCount - 1);
+        Assert.Equal("hanamayu", big.name);
+        Assert.Equal(new Vector3(3, 3, 3), big.localScale);
+        Assert.Equal(10, big.GetComponent<Rigidbody>().mass);
+    }
+
+    [Fact]
     public void ShareButtonsOpenTheirUrlsWithStageScoreAndMark()
     {
         PlayAndGiveUp("Don", 6);

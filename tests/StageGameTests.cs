@@ -21,6 +21,8 @@ public class StageGameTests : GameTest
         Assert.False(InGame("Morisoba(Clone)/Futa").gameObject.activeSelf);
         Host.Wait(1);
         Assert.Equal(3, InGame("Morisoba(Clone)/Soba").position.y, 2);
+        Assert.Equal(new Vector3(0, 1.05f, 0), InGame("Morisoba(Clone)/Zaru").position);
+        Assert.Equal(Vector3.zero, InGame("Morisoba(Clone)/Zaru2").position);
 
 
         Manager.isvBackModel = 0;
@@ -68,6 +70,10 @@ public class StageGameTests : GameTest
             eyeMoved = body.FindChild("Eye1").gameObject.activeSelf || body.FindChild("FootL").localEulerAngles != foot;
         }
         Assert.True(eyeMoved);
+
+        while (Game.GetNextTalteniaTexture(0).name != "next_angel") Host.Tap(320, 800);
+        var shown = Enumerable.Range(0, 24).Select(i => { Host.Frame(); return Host.Controls[1].text; }).Distinct();
+        Assert.Equal(new[] { "", "next_angel" }, shown.OrderBy(t => t));
     }
 
     [Fact]
@@ -95,6 +101,11 @@ public class StageGameTests : GameTest
         Host.Trigger("Destroyer", Chicks.GetChild(0).name);
         Assert.Equal(gmode.Waiting, GameManager.cmode);
         Assert.True(Sound("WhistleL").isPlaying);
+
+        SwitchStage("Don");
+        Play();
+        Host.Trigger("Destroyer", DropUntil("angel").name);
+        Assert.Equal("next_bomb", Game.GetNextTalteniaTexture(0).name);
     }
 
     [Fact]
