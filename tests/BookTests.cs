@@ -8,9 +8,7 @@ public class BookTests : GameTest
 
     static void OpenNormalList(string lang = "en_US.UTF-8")
     {
-        StartGame(lang);
-        ClickArea(400);
-        Host.Wait(2.1f);
+        OpenTitle2(lang);
         Host.Click("buttonTalteniaNote");
         Host.Wait(0.2f);
         Host.Click("buttonNormal");

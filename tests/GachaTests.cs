@@ -7,9 +7,7 @@ public class GachaTests : GameTest
 
     static void OpenFromTitle2()
     {
-        StartGame();
-        ClickArea(400);
-        Host.Wait(2.1f);
+        OpenTitle2();
         Host.Click("buttonGacha");
         Host.Wait(0.2f);
     }
@@ -68,11 +66,7 @@ public class GachaTests : GameTest
     public void FromGameOverBackReturnsToTheStageUnlessADrawWasMade()
     {
         PlayerPrefs.SetInt("gachaTotalCount", 0);
-        EnterStage("Cake");
-        Play();
-        Host.Click("buttonGiveUp");
-        Host.Click("buttonYes");
-        Host.Wait(3.1f);
+        PlayToGameOver("Cake", 0);
         Host.Click("buttonGacha");
         Host.Click("buttonHandle");
         Assert.Equal(gchmode.Gacha, GachaManager.cmode);
@@ -81,9 +75,7 @@ public class GachaTests : GameTest
         Assert.Equal("Cake", Game.GetSageTag());
 
         Play();
-        Host.Click("buttonGiveUp");
-        Host.Click("buttonYes");
-        Host.Wait(3.1f);
+        GiveUp();
         Host.Click("buttonGacha");
         Manager.gachaTotalCount = 1;
         Draw();

@@ -4,22 +4,11 @@ using Xunit;
 
 public class GameOverTests : GameTest
 {
-    // Plays the stage, drops chicks for the score, gives up and waits for the result screen.
-    static void PlayAndGiveUp(string stageTag, int score)
-    {
-        EnterStage(stageTag);
-        Play();
-        for (int i = 0; i < score; i++) Host.Tap(320, 800);
-        Host.Click("buttonGiveUp");
-        Host.Click("buttonYes");
-        Host.Wait(3.1f);
-    }
-
     [Fact]
     public void GameOverSettlesTheScoreIntoTheTableAndShowsTheMarkThenRetries()
     {
         PlayerPrefs.SetInt("highScoreAdvanceDonNo0", 4);
-        PlayAndGiveUp("Don", 6);
+        PlayToGameOver("Don", 6);
         Assert.Equal(gmode.GameOver, GameManager.cmode);
         Assert.Equal(6, Game.GetSettledScore());
         Assert.Equal(0, Game.GetPersonalRank());
@@ -45,7 +34,7 @@ public class GameOverTests : GameTest
     {
         PlayerPrefs.SetInt("gameMode", 0);
         PlayerPrefs.SetInt("highScoreClassicTakoNo0", 9);
-        PlayAndGiveUp("Tako", 3);
+        PlayToGameOver("Tako", 3);
         Assert.Equal(1, Game.GetPersonalRank());
         Assert.Equal(new[] { 9, 3 }, Comm.GetManager().stgs[2].arrHighScoreClassic.Take(2));
         Assert.Equal(0, Comm.GetManager().stgs[2].arrHighScoreAdvance[0]);
@@ -55,7 +44,7 @@ public class GameOverTests : GameTest
     [Fact]
     public void BombDropsACrownHideSwitchesLayoutAndHomeReturnsToTitle()
     {
-        PlayAndGiveUp("Don", 2);
+        PlayToGameOver("Don", 2);
         Rigidbody chick = Chicks.GetChild(0).GetComponent<Rigidbody>();
         Host.Click("buttonBomb");
         Assert.Equal(800, chick.force.y);
@@ -76,7 +65,7 @@ public class GameOverTests : GameTest
     public void AnExactBigScoreBelowTheTopThreeDropsItsBigChick()
     {
         for (int i = 0; i < 3; i++) PlayerPrefs.SetInt("highScoreAdvanceDonNo" + i, 30);
-        PlayAndGiveUp("Don", 7);
+        PlayToGameOver("Don", 7);
         Assert.Equal(3, Game.GetPersonalRank());
         Assert.Equal(0, Game.GetBigTalteniaIdx());
         Host.Click("buttonBomb");
@@ -90,7 +79,7 @@ public class GameOverTests : GameTest
     [Fact]
     public void ShareButtonsOpenTheirUrlsWithStageScoreAndMark()
     {
-        PlayAndGiveUp("Don", 6);
+        PlayToGameOver("Don", 6);
         Host.Click("buttonTwitter");
         Host.Click("buttonFacebook");
         Host.Click("buttonLine");
@@ -104,7 +93,7 @@ public class GameOverTests : GameTest
     public void PersonalRankingListsTheTenBestWithCrownsAndMarksForTheTopThree()
     {
         for (int i = 0; i < 10; i++) PlayerPrefs.SetInt("highScoreAdvanceBentoNo" + i, 60 - 5 * i);
-        PlayAndGiveUp("Bento", 1);
+        PlayToGameOver("Bento", 1);
         Host.Click("buttonRankingP");
         string[] lines = Screen.Split('\n');
         Assert.Equal(new[] { "txCrown1", "60", "txMark5", "txCrown2", "55", "txMark5", "txCrown3", "50", "txMark4" },

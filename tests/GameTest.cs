@@ -57,12 +57,17 @@ public abstract class GameTest : IDisposable
     protected static void ClickWhere(Func<GUIControl, bool> fits) => Host.Click("#" + Host.Controls.First(fits).number);
     protected static void ClickArea(float width) => ClickWhere(c => c.kind == "button" && c.text == "" && c.width == width);
 
-    // From the start through title 1's door and title 2 into a stage's Prepare screen.
-    protected static void EnterStage(string stageTag)
+    // From the start through title 1's door to title 2.
+    protected static void OpenTitle2(string lang = "en_US.UTF-8")
     {
-        StartGame();
+        StartGame(lang);
         ClickArea(400);
         Host.Wait(2.1f);
+    }
+
+    protected static void EnterStage(string stageTag)
+    {
+        OpenTitle2();
         Host.Click("menu" + stageTag);
         Host.Wait(0.2f);
     }
@@ -86,6 +91,22 @@ public abstract class GameTest : IDisposable
             if (t != null) return t;
         }
         throw new InvalidOperationException(chick + " never came");
+    }
+
+    // Gives up and waits for the result screen.
+    protected static void GiveUp()
+    {
+        Host.Click("buttonGiveUp");
+        Host.Click("buttonYes");
+        Host.Wait(3.1f);
+    }
+
+    protected static void PlayToGameOver(string stageTag, int score)
+    {
+        EnterStage(stageTag);
+        Play();
+        for (int i = 0; i < score; i++) Host.Tap(320, 800);
+        GiveUp();
     }
 
     protected static void Play()

@@ -7,16 +7,6 @@ public class RankingTests : GameTest
 {
     const string Key = "AUTH_KEY_PLACEHOLDER";
 
-    static void PlayToGameOver(string stageTag, int score)
-    {
-        EnterStage(stageTag);
-        Play();
-        for (int i = 0; i < score; i++) Host.Tap(320, 800);
-        Host.Click("buttonGiveUp");
-        Host.Click("buttonYes");
-        Host.Wait(3.1f);
-    }
-
     static ComLib.AnswerRanking Board(int stageId, int userId)
     {
         var c = new ComLib("score.example", 8888, Key);
@@ -32,18 +22,11 @@ public class RankingTests : GameTest
         ComLib.AnswerRanking board = Board(1, user);
         Assert.Equal(4, board.Scores[board.Rank - 1]);
 
-        Game.BackToTitle(tmode.Title1);
         Manager.gameMode = 0;
-        Host.Frame(2);
-        ClickArea(400);
-        Host.Wait(2.1f);
-        Host.Click("menuMorisoba");
-        Host.Wait(0.2f);
+        SwitchStage("Morisoba");
         Play();
         for (int i = 0; i < 2; i++) Host.Tap(320, 800);
-        Host.Click("buttonGiveUp");
-        Host.Click("buttonYes");
-        Host.Wait(3.1f);
+        GiveUp();
         Assert.Equal(user, PlayerPrefs.GetInt("UserId"));
         board = Board(101, user);
         Assert.Equal(2, board.Scores[board.Rank - 1]);

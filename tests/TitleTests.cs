@@ -4,12 +4,6 @@ using Xunit;
 
 public class TitleTests : GameTest
 {
-    static void OpenDoor()
-    {
-        GUIControl tapArea = Host.Controls.First(c => c.kind == "button" && c.text == "" && c.width == 400);
-        Host.Click("#" + tapArea.number);
-    }
-
     [Fact]
     public void StartLoadsSavedSettingsAndShowsTitle1WithMusicAndBanner()
     {
@@ -36,7 +30,7 @@ public class TitleTests : GameTest
         Assert.Equal(new[] { "OpenURL http://www.facebook.com/sharer.php?t=" + text, "OpenURL http://twitter.com/intent/tweet?text=" + text,
             "OpenURL http://line.me/R/msg/text/?" + text }, Host.Output.Where(l => l.StartsWith("OpenURL")));
 
-        OpenDoor();
+        ClickArea(400);
         Assert.DoesNotContain("buttonFacebook", Screen);
         Host.Wait(1.3f);
         Assert.Equal(0.49f, GameObject.FindGameObjectWithTag("TitleManager").transform.FindChild("GUITitle1(Clone)/Door").position.x, 2);
@@ -97,9 +91,7 @@ public class TitleTests : GameTest
     public void Title2OffersEachStageTheDrawAndTheBookAndStartsTheirManagers()
     {
         PlayerPrefs.SetInt("gachaTotalCount", 7);
-        StartGame();
-        OpenDoor();
-        Host.Wait(2.1f);
+        OpenTitle2();
         Assert.Equal(new[] { "menuDon", "menuMorisoba", "menuTako", "menuBurger", "menuCake", "menuBento", "menuYamucha", "menuPizza" },
             Host.Controls.Where(c => c.text.StartsWith("menu")).Select(c => c.text));
         Assert.Contains("label \"Capusle toy 7Times\" (GachaLabel)", Screen);
