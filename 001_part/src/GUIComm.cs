@@ -28,11 +28,11 @@ public class GUIComm : MonoBehaviour {
 	public virtual void Update() {}
 	public virtual void FixedUpdate() {}
 
-	public virtual void ShowDummyBox(float w, float h) {
+	public void ShowDummyBox(float w, float h) {
 		GUILayout.Box(string.Empty, GUIStyle.none, GUILayout.Width(w), GUILayout.Height(h));
 	}
 
-	public virtual void ShowDummyBox(Texture2D texture) {
+	public void ShowDummyBox(Texture2D texture) {
 		ShowDummyBox(texture.width, texture.height);
 	}
 
@@ -40,27 +40,27 @@ public class GUIComm : MonoBehaviour {
 	/// Shown while Sin(Time.time * 6) is above 0, about half of each 1.05 s; a blank box of the
 	/// same size otherwise.
 	/// </summary>
-	public virtual void ShowBlink(bbTexture tx) {
+	public void ShowBlink(bbTexture tx) {
 		if (Mathf.Sin(Time.time * 6) > 0) tx.Show();
 		else ShowDummyBox(tx.GetTexture());
 	}
 
-	public virtual void ShowKirimayuMessage(string text) {
+	public void ShowKirimayuMessage(string text) {
 		GUILayout.Label(text, "KirimayuMessage");
 	}
 
 	/// <summary>
 	/// The strip at the bottom that the ad banner covers.
 	/// </summary>
-	public virtual void ShowFooter() {
+	public void ShowFooter() {
 		GUILayout.Box(string.Empty, "Footer", GUILayout.Width(sw), GUILayout.Height(100));
 	}
 
-	public virtual void DrawLine(float w, float h) {
+	public void DrawLine(float w, float h) {
 		GUILayout.Box(string.Empty, "Line", GUILayout.Width(w), GUILayout.Height(h));
 	}
 
-	public virtual void DrawTiled(Rect rect, Texture2D texture) {
+	public void DrawTiled(Rect rect, Texture2D texture) {
 		GUI.DrawTextureWithTexCoords(rect, texture, new Rect(0, 0, rect.width / texture.width, rect.height / texture.height));
 	}
 

@@ -10,19 +10,19 @@ public class ManagerComm : MonoBehaviour {
 	protected Manager mgr;
 	private GameObject gui;
 
-	public virtual void StartManager() {
+	public void StartManager() {
 		mgr = Comm.GetManager();
 	}
 
 	/// <summary>
 	/// Each screen is a fresh instance of the prefab GUI/name under this manager.
 	/// </summary>
-	public virtual void ShowGUI(string name) {
+	public void ShowGUI(string name) {
 		gui = (GameObject)Instantiate(Resources.Load("GUI/" + name));
 		gui.transform.parent = transform;
 	}
 
-	public virtual void HideGUI() {
+	public void HideGUI() {
 		if (gui) Destroy(gui);
 		gui = null;
 	}

@@ -37,7 +37,7 @@ namespace UnityEngine
         public static int height => 960;
     }
 
-    public enum KeyCode { None, Escape, Return, Space, Backspace }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
