@@ -143,6 +143,19 @@ public class StageMachineryTests : GameTest
     }
 
     [Fact]
+    public void TheGameOverBombThrowsTheStagesBombObjects()
+    {
+        PlayToGameOver("Burger", 1);
+        Rigidbody burger = Bowl("Burger", "Burger").GetComponent<Rigidbody>();
+        Host.Click("buttonBomb");
+        Assert.False(burger.isKinematic);
+        Assert.Equal(new Vector3(0, 500, 0), burger.force);
+        Assert.Contains("\nBigBomb(Clone) ", "\n" + Host.Scene());
+        Host.Wait(0.3f);
+        Assert.Null(Bowl("Burger", "Burger"));
+    }
+
+    [Fact]
     public void RecoveryGivesALifeBack()
     {
         EnterStage("Cake");
