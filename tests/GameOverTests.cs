@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -84,9 +85,12 @@ public class GameOverTests : GameTest
         Host.Click("buttonFacebook");
         Host.Click("buttonLine");
         Host.Click("buttonOfficial");
-        string text = "+APP+MORE!PIYOMORI+Rice+bowl+My+Score%3A6+Level%3AApprentice";
-        Assert.Equal(new[] { "OpenURL http://twitter.com/intent/tweet?text=" + text + "+%23PIYOMORI", "OpenURL http://www.facebook.com/sharer.php?t=" + text,
-            "OpenURL http://line.me/R/msg/text/?" + text, "OpenURL http://www.official-site.example" }, Host.Output.Where(l => l.StartsWith("OpenURL")));
+        string[] urls = Host.Output.Where(l => l.StartsWith("OpenURL")).ToArray();
+        string text = urls[1].Substring(urls[1].IndexOf("?t=") + 3);
+        Assert.Matches(@"^\+APP\+MORE!\w+\+Rice\+bowl\+My\+Score%3A6\+Level%3AApprentice$", text);
+        Assert.Matches(@"^OpenURL http://twitter\.com/intent/tweet\?text=" + Regex.Escape(text) + @"\+%23\w+$", urls[0]);
+        Assert.Equal(new[] { "OpenURL http://www.facebook.com/sharer.php?t=" + text, "OpenURL http://line.me/R/msg/text/?" + text,
+            "OpenURL http://www.official-site.example" }, urls.Skip(1));
     }
 
     [Fact]

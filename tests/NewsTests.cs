@@ -63,8 +63,9 @@ public class NewsTests : GameTest
         int requests = News?.Requests ?? 0;
         StartGame();
         Host.Click("buttonInfo");
-        Host.Click("Tap To Go!!\n★PIYOMORI Official Page★");
-        Host.Click("Tap To Go!!\n★Facebook Page★");
+        int[] links = Host.Controls.Where(c => c.style == "GUIInfoLabelNews").Select(c => c.number).ToArray();
+        Assert.Equal(2, links.Length);
+        foreach (int n in links) Host.Click("#" + n);
         Assert.Equal(new[] { "OpenURL http://www.game-site.example/", "OpenURL http://www.facebook.com/gamepage.example" },
             Host.Output.Where(l => l.StartsWith("OpenURL")));
         Assert.Equal(requests, News?.Requests ?? 0);

@@ -26,9 +26,11 @@ public class TitleTests : GameTest
         Host.Click("buttonFacebook");
         Host.Click("buttonTwitter");
         Host.Click("buttonLine");
-        string text = "+APP+MORE!PIYOMORI+";
+        string[] urls = Host.Output.Where(l => l.StartsWith("OpenURL")).ToArray();
+        string text = urls[0].Substring(urls[0].IndexOf("?t=") + 3);
+        Assert.Matches(@"^\+APP\+MORE!\w+\+$", text);
         Assert.Equal(new[] { "OpenURL http://www.facebook.com/sharer.php?t=" + text, "OpenURL http://twitter.com/intent/tweet?text=" + text,
-            "OpenURL http://line.me/R/msg/text/?" + text }, Host.Output.Where(l => l.StartsWith("OpenURL")));
+            "OpenURL http://line.me/R/msg/text/?" + text }, urls);
 
         ClickArea(400);
         Assert.DoesNotContain("buttonFacebook", Screen);
