@@ -16,7 +16,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static float fixedTime;
-        internal static int frameCount;
+        static int frameCount;
 
         internal static void Register(GameObject g) => scene.Add(g);
         internal static IEnumerable<GameObject> SceneObjects() => scene.Where(g => !g.destroyed).ToArray();

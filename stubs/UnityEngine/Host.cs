@@ -40,15 +40,14 @@ namespace UnityEngine
         }
 
         // A button by its name (texture name or text) or "#N", its number on the last screen.
-        public static bool Click(string button)
+        public static void Click(string button)
         {
             GUIControl c = button.StartsWith("#") && int.TryParse(button.Substring(1), out int n)
                 ? GUI.screen.FirstOrDefault(x => x.number == n)
                 : GUI.screen.FirstOrDefault(x => x.number > 0 && x.text == button);
-            if (c == null) { Print("no button " + button + " on the screen"); return false; }
+            if (c == null) { Print("no button " + button + " on the screen"); return; }
             GUI.pendingClick = c.number;
             Frame(2);
-            return true;
         }
 
         public static void Slide(float value)
