@@ -33,6 +33,11 @@ public class StageMachineryTests : GameTest
         Play();
         Host.Wait(1.5f);
         Assert.Equal(y + 1.3f, Bowl("Tako", "TakoUp").position.y, 3);
+
+        SwitchStage("Bento");
+        Play();
+        Host.Wait(2);
+        Assert.Equal(Vector3.zero, Bowl("Bento", "Bear").position);
     }
 
     [Fact]

@@ -12,7 +12,7 @@ namespace GoogleMobileAds.Api
         public override string ToString() => width + "x" + height;
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdRequest
     {

@@ -9,12 +9,11 @@ using System.Threading;
 public sealed class NewsSite : IDisposable
 {
     readonly HttpListener listener = new HttpListener();
-    readonly string feedFile;
+    readonly string feedFile = Path.Combine(AppContext.BaseDirectory, "feed.xml");
     int requests;
 
-    public NewsSite(int port = 80, string feedFile = null)
+    public NewsSite(int port = 80)
     {
-        this.feedFile = feedFile ?? Path.Combine(AppContext.BaseDirectory, "feed.xml");
         listener.Prefixes.Add("http://+:" + port + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();

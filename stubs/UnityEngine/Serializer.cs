@@ -214,7 +214,6 @@ namespace UnityEngine
             if (t == typeof(bool)) return v.GetBoolean();
             if (t.IsEnum) return v.ValueKind == JsonValueKind.Number ? Enum.ToObject(t, v.GetInt32()) : Enum.Parse(t, v.GetString());
             if (t == typeof(Vector3)) return Vec(v);
-            if (t == typeof(Color)) return new Color(v[0].GetSingle(), v[1].GetSingle(), v[2].GetSingle(), v.GetArrayLength() > 3 ? v[3].GetSingle() : 1);
             if (t.IsArray)
             {
                 Array a = Array.CreateInstance(t.GetElementType(), v.GetArrayLength());

@@ -1,5 +1,5 @@
-// Small working replacement of UnityScript's dynamic array (UnityScript.Lang.Array), written from
-// its callers in the game's scripts.
+// Small working replacement of UnityScript's dynamic array (UnityScript.Lang.Array) and of
+// Boo.Lang.Runtime.RuntimeServices, written from their callers in the game's scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeOutExpo }
-    public enum LoopType { none, pingPong }
+    public enum LoopType { pingPong }
 
     bool rotate, local, pingPong;
     float time, delay, startTime;
