@@ -42,6 +42,7 @@ public class StageGameTests : GameTest
         EnterStage("Don");
         Play();
         Assert.Contains("box \"next_nomayu\" 80x80", Screen);
+        Host.Frame(81); // the first chick comes after the parts' 80-frame beat has passed
         Host.Tap(320, 800);
         Assert.Equal(1, Game.GetScore());
         Assert.Equal("nomayu", Chicks.GetChild(0).name);

@@ -72,7 +72,7 @@ public class GUIRankingAndW : GUIComm {
 		mgr.ShowNowLoading();
 		yield return new WaitForSeconds(0.1f);
 		GameObject rnkObj;
-		// A new GameObject is made on every call, and nothing here destroys it.
+		// A new GameObject is made on every call and destroyed once the lookup has returned.
 		rnkObj= new GameObject("_AndroidRanking");
 		rnkObj.AddComponent(typeof(AndroidRanking));
 		int stageID= ((AndroidRanking)rnkObj.GetComponent(typeof(AndroidRanking))).ConvertStageTagToInt(gmgr.GetSageTag());
@@ -83,6 +83,7 @@ public class GUIRankingAndW : GUIComm {
 			ans= ((AndroidRanking)rnkObj.GetComponent(typeof(AndroidRanking))).GetScore(stageID, 1, 20);
 			isGotData = true;
 		}
+		Destroy(rnkObj);
 		mgr.HideNowLoading();
 	}
 	

@@ -635,7 +635,7 @@ public class GameManager : ManagerComm {
 		// spreads the animation over time.
 		int c = 3;
 		count ++;
-		if(count == st_count && talteniaManager.transform.GetChildCount() > 0){
+		if(count >= st_count && talteniaManager.transform.GetChildCount() > 0){
 			int r = Random.Range(0, c);
 			for (int i = 0; i < talteniaManager.transform.GetChildCount(); i++) {
 				if(i % c == r){
@@ -869,7 +869,7 @@ public class GameManager : ManagerComm {
 	/// </summary>
 	/// <remarks>戻り値の型はコンパイル用に渡しているのでObjectにしておく。</remarks>
 	/// <returns>ひよこをドンに出せる場合はtrue。</returns>
-	public override object CanShoot(){ return isvNext || this; }
+	public override object CanShoot(){ return isvNext; }
 
 	/// <summary>
 	/// 二匹目が表示されているか公開する。

@@ -19,12 +19,12 @@ public class TalteniaJump : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Every sixth hop is a high one: count reaches 5 after five small hops, then resets to 0.
+	/// Every sixth hop is a high one: count reaches 5 after five small hops, then restarts at 0 after the high one.
 	/// </summary>
 	public virtual void  JumpUp() {
 		if (this.count == 5) {
 			this.jumpHeight = 0.2f;
-			this.count = 0;
+			this.count = -1;
 		} else {
 			this.jumpHeight = 0.08f;
 		}
