@@ -1,4 +1,7 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using QuasaTo;
 using UnityEngine;
 using Xunit;
@@ -95,6 +98,28 @@ public class RankingTests : GameTest
         Assert.Equal((1, 1), (status.UserCacheCount, status.ScoreCacheCount));
         c.StopServer();
         Assert.True(server.Stopped);
+        c.Close();
+    }
+
+    [Fact]
+    public async Task ComLibReachesAnIPv6ServerAndTakesNoAnswerMeantForAnotherRequest()
+    {
+        using var server = new UdpClient(new IPEndPoint(IPAddress.IPv6Loopback, 0));
+        server.Client.ReceiveTimeout = 5000;
+        var c = new ComLib("::1", ((IPEndPoint)server.Client.LocalEndPoint).Port, Key);
+        IPEndPoint from = null;
+        Task<ComLib.AnswerVersion> ask = Task.Run(() => c.GetVersion(5));
+        byte[] request = server.Receive(ref from);
+        // request id, status 0, stage 5, version 1
+        byte[] answer = { request[1], request[2], 0, 5, 0, 1, 0, 0, 0 };
+        server.Send(answer, answer.Length, from);
+        Assert.Equal(5, (await ask).StageId);
+
+        // The next request gets only that answer again, late, and then nothing.
+        ask = Task.Run(() => c.GetVersion(5));
+        server.Receive(ref from);
+        server.Send(answer, answer.Length, from);
+        Assert.Null(await ask);
         c.Close();
     }
 }

@@ -26,8 +26,9 @@ public class TalteniaNewsRSSLoder : MonoBehaviour {
 			if (xDoc != null){
 				XmlNodeList xl = xDoc.GetElementsByTagName("item");
 				// A feed with no items gives an empty array and isLoadRSS false, so
-				// GetIsArrivalLatestNews never indexes it.
-				news = new XmlNews[xl.Count];
+				// GetIsArrivalLatestNews never indexes it. The items are read into a local array
+				// that replaces news only once all of them have parsed.
+				XmlNews[] news = new XmlNews[xl.Count];
 				int i = 0;
 				foreach (XmlNode xn in xl) {
 					XmlNodeList xnl = xn.ChildNodes;
@@ -48,6 +49,7 @@ public class TalteniaNewsRSSLoder : MonoBehaviour {
 					}
 					i++;
 				}
+				TalteniaNewsRSSLoder.news = news;
 				if(news.Length > 0){
 					isLoadRSS = true;
 				}else{

@@ -41,12 +41,12 @@ namespace QuasaTo
         /// <param name="authKey"> 認証キー</param>
         public ComLib(string serverName, int ServerPort, string authKey)
         {
-            socket = new UdpClient();
+            IPAddress[] ips = Dns.GetHostAddresses(serverName);
+            socket = new UdpClient(ips[0].AddressFamily);
             socket.Client.SetSocketOption(
                 SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 5000);
             socket.Client.SetSocketOption(
                 SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 3000);
-            IPAddress[] ips = Dns.GetHostAddresses(serverName);
             server = new IPEndPoint(ips[0], ServerPort);
             md5 = new MD5CryptoServiceProvider();
             md5key = Encoding.UTF8.GetBytes(authKey);
@@ -464,6 +464,7 @@ namespace QuasaTo
                 }
                 catch (SocketException) {
                     TimeoutCount++;
+                    answer = null;
                 }
             }
             return answer;
@@ -508,8 +509,14 @@ namespace QuasaTo
         private static void setString(byte[] p, int offset, string str, int len)
         {
             byte[] b = Encoding.UTF8.GetBytes(str);
+            // 長い場合は、はみ出す文字の手前で切る
+            int n = b.Length;
+            if (n > len) {
+                n = len;
+                while (n > 0 && (b[n] & 0xc0) == 0x80) n--;
+            }
             for (int i = 0; i < len; i++) {
-                if (b.Length > i) {
+                if (n > i) {
                     p[offset++] = b[i];
                 }
                 else {
