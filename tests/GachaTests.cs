@@ -72,7 +72,7 @@ public class GachaTests : GameTest
         Assert.Equal(gchmode.Gacha, GachaManager.cmode);
         Host.Click("buttonBack");
         Assert.Equal(gmode.Prepare, GameManager.cmode);
-        Assert.Equal("Cake", Game.GetSageTag());
+        Assert.Equal("Cake", Game.GetStageTag());
 
         Play();
         GiveUp();

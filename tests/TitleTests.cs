@@ -104,7 +104,7 @@ public class TitleTests : GameTest
         Assert.False(Comm.GetManager().transform.FindChild("Sound/BGMTitle").GetComponent<AudioSource>().isPlaying);
         Host.Wait(0.1f);
         Assert.False(nowLoading.gameObject.activeSelf);
-        Assert.Equal("Tako", Game.GetSageTag());
+        Assert.Equal("Tako", Game.GetStageTag());
 
         Game.BackToTitle(tmode.Title2);
         Host.Frame(2);

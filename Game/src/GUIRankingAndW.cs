@@ -75,7 +75,7 @@ public class GUIRankingAndW : GUIComm {
 		// A new GameObject is made on every call and destroyed once the lookup has returned.
 		rnkObj= new GameObject("_AndroidRanking");
 		rnkObj.AddComponent(typeof(AndroidRanking));
-		int stageID= ((AndroidRanking)rnkObj.GetComponent(typeof(AndroidRanking))).ConvertStageTagToInt(gmgr.GetSageTag());
+		int stageID= ((AndroidRanking)rnkObj.GetComponent(typeof(AndroidRanking))).ConvertStageTagToInt(gmgr.GetStageTag());
 		// When the stage ID is -1, isGotData stays false, so only the gray backdrop and footer are
 		// drawn.
 		if (stageID != -1) {

@@ -256,7 +256,7 @@ public class GameManager : ManagerComm {
 	/// <summary>
 	/// カメラ移動のフラグ。
 	/// </summary>
-	private bool fflg = false;
+	private bool isMovingCamera = false;
 
 	/// <summary>
 	/// カメラ移動の内部変数。始めの位置。
@@ -614,20 +614,20 @@ public class GameManager : ManagerComm {
 					if (cmode == gmode.Game){ shoot(p); }
 				}
 				else if (p.y < Screen.height / 3) {
-					fflg = true;
+					isMovingCamera = true;
 					px_st = p;
 					py_st = p;
 				}
 			}
 			else if (Input.GetMouseButton(0)){
-				if (fflg) {
+				if (isMovingCamera) {
 					p = Input.mousePosition;
 					moveCamera(px_st, py_st, p);
 					px_st = p;
 					py_st = p;
 				}
 			} else if (Input.GetMouseButtonUp(0)){
-				if (fflg) { fflg = false; }
+				if (isMovingCamera) { isMovingCamera = false; }
 			}
 		}
 		// Every st_count frames (80), one of three random groups of children moves its eyes or
@@ -734,14 +734,14 @@ public class GameManager : ManagerComm {
 		v2 = mc.transform.position;
 		v2.z = len * Mathf.Sin(cameraDegree);
 		mc.transform.position = v2;
-		float de = (py.y - p.y) * 0.01f;
-		float he = mc.transform.position.y + de;
+		float heightDelta = (py.y - p.y) * 0.01f;
+		float height = mc.transform.position.y + heightDelta;
 		// The height change is skipped entirely when it would leave the 2–3.8 range. It is not
 		// clamped, so a fast drag near a limit can stop short of that limit.
-		if (cameraMinHeight <= he && he <= cameraMaxHeight) {
+		if (cameraMinHeight <= height && height <= cameraMaxHeight) {
 			Vector3 v3;
 			v3 = mc.transform.position;
-			v3.y = mc.transform.position.y + de;
+			v3.y = mc.transform.position.y + heightDelta;
 			mc.transform.position = v3;
 		}
 		mc.transform.LookAt(cameraTarget.transform);
@@ -939,7 +939,7 @@ public class GameManager : ManagerComm {
 			obj = (GameObject)item;
 			obj.SendMessage("Move");
 		}
-		fflg = false;
+		isMovingCamera = false;
 		shootedTaltenia = 0;
 		falledTaltenia = 0;
 		life = 10;
@@ -971,7 +971,7 @@ public class GameManager : ManagerComm {
 	public override void StartWaiting() {
 		HideGUI();
 		cmode = gmode.Waiting;
-		fflg = false;
+		isMovingCamera = false;
 		soundBGM.Stop();
 		endWhistle.Play();
 		Resources.UnloadUnusedAssets();
@@ -1230,9 +1230,9 @@ public class GameManager : ManagerComm {
 			j = default(int);
 			// FixedJoints are removed so the stacked chicks separate before the upward force
 			// scatters them.
-			Component[] jfarr = GameObject.FindGameObjectsWithTag("Taltenia")[i].GetComponents(typeof(FixedJoint));
-			for (j = 0; j < jfarr.Length; j++) {
-				Destroy(jfarr[j]);
+			Component[] joints = GameObject.FindGameObjectsWithTag("Taltenia")[i].GetComponents(typeof(FixedJoint));
+			for (j = 0; j < joints.Length; j++) {
+				Destroy(joints[j]);
 			}
 			rig = (Rigidbody)GameObject.FindGameObjectsWithTag("Taltenia")[i].GetComponent(typeof(Rigidbody));
 			rig.rigidbody.AddForce(new Vector3(Random.Range(-100, 100), 800.0f, Random.Range(-100, 100)));
@@ -1412,7 +1412,7 @@ public class GameManager : ManagerComm {
 	/// ステージのタグを返す。
 	/// </summary>
 	/// <returns>ステージのタグ。</returns>
-	public override string GetSageTag() {
+	public override string GetStageTag() {
 		return stg.stageTag + "";
 	}
 

@@ -84,7 +84,7 @@ public class ManagerComm : MonoBehaviour {
 	public virtual IEnumerator Recovery() { yield break; }
 	public virtual IEnumerator RecoverySub(int idx) { yield break; }
 	public virtual string GetSnsString() { return string.Empty; }
-	public virtual string GetSageTag() { return string.Empty; }
+	public virtual string GetStageTag() { return string.Empty; }
 	public virtual int GetSettledScore() { return 0; }
 	public virtual int GetPersonalRank() { return 0; }
 	public virtual int GetGachaCount() { return 0; }

@@ -129,13 +129,13 @@ public class TalteniaSmallBombBurger: MonoBehaviour {
 	}
 	
 	private void BombGrape(){
-		GameObject[] ga = new GameObject[11];
+		GameObject[] parts = new GameObject[11];
 		// Needs children named g1 to g11 under grape2. FindChild returning null makes .gameObject
 		// throw before the if check runs.
 		for(int i=0;i<=10;i++){
-			ga[i] = grape2.transform.FindChild("g" + (i+1)).gameObject;
-			if(ga[i])
-				ga[i].rigidbody.AddForce(new Vector3(Random.Range(-1000,1000),Random.Range(-1000,1000),Random.Range(-1000,1000)));
+			parts[i] = grape2.transform.FindChild("g" + (i+1)).gameObject;
+			if(parts[i])
+				parts[i].rigidbody.AddForce(new Vector3(Random.Range(-1000,1000),Random.Range(-1000,1000),Random.Range(-1000,1000)));
 		}
 	}
 	
@@ -206,12 +206,12 @@ public class TalteniaSmallBombGrape: MonoBehaviour {
 	}
 	
 	private void BombBurger(){
-		GameObject[] ga = new GameObject[11];
+		GameObject[] parts = new GameObject[11];
 		// Only indices 0 to 5 of the 11-slot array are filled, matching children g1 to g6.
 		for(int i=0;i<=5;i++){
-			ga[i] = burger2.transform.FindChild("g" + (i+1)).gameObject;
-			if(ga[i])
-				ga[i].rigidbody.AddForce(new Vector3(Random.Range(-1000,1000),Random.Range(-1000,1000),Random.Range(-1000,1000)));
+			parts[i] = burger2.transform.FindChild("g" + (i+1)).gameObject;
+			if(parts[i])
+				parts[i].rigidbody.AddForce(new Vector3(Random.Range(-1000,1000),Random.Range(-1000,1000),Random.Range(-1000,1000)));
 		}
 	}
 	
@@ -347,11 +347,11 @@ public class TalteniaSmallBombPiece: MonoBehaviour {
 	}
 	
 	private void BombBurger(){
-		GameObject[] ga = new GameObject[11];
+		GameObject[] parts = new GameObject[11];
 		for(int i=0;i<=5;i++){
-			ga[i] = burger2.transform.FindChild("g" + (i+1)).gameObject;
-			if(ga[i])
-				ga[i].rigidbody.AddForce(new Vector3(Random.Range(-1000,1000),Random.Range(-1000,1000),Random.Range(-1000,1000)));
+			parts[i] = burger2.transform.FindChild("g" + (i+1)).gameObject;
+			if(parts[i])
+				parts[i].rigidbody.AddForce(new Vector3(Random.Range(-1000,1000),Random.Range(-1000,1000),Random.Range(-1000,1000)));
 		}
 	}
 	

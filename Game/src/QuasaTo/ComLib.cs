@@ -57,8 +57,8 @@ namespace QuasaTo
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public delegate void ComEventHangler(object sender, ComEventArgs e);
-        public event ComEventHangler Com;
+        public delegate void ComEventHandler(object sender, ComEventArgs e);
+        public event ComEventHandler Com;
 
         public class ComEventArgs : EventArgs
         {
