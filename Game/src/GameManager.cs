@@ -453,8 +453,7 @@ public class GameManager : ManagerComm {
 		// follows snaps the camera to that angle, keeping its current distance from the y axis.
 		cameraDegree = -(1.5707964f);
 		moveCamera(new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(0, 0, 0));
-		Vector3 v;
-		v = mc.transform.position;
+		Vector3 v = mc.transform.position;
 		// The offset is applied once, before the pose is saved. StartPrepare restores this saved
 		// pose each round, so the offset never builds up.
 		v.y = (mc.transform.position.y + cameraHeightOffset);
@@ -465,8 +464,7 @@ public class GameManager : ManagerComm {
 		this.mgr = (Manager)Comm.GetManager();
 		stage_index = _stage_index;
 		stg = mgr.stgs[_stage_index];
-		GameObject dataPref = null;
-		dataPref = (GameObject)Resources.Load("prefab/Game/StageData/" + stg.stageTag);
+		GameObject dataPref = (GameObject)Resources.Load("prefab/Game/StageData/" + stg.stageTag);
 		gstg = (StageDataGame)dataPref.GetComponent(typeof(StageDataGame));
 		gstg.Init();
 		if (gstg.arrTaltenia.Length > 0){ arrTaltenia = gstg.arrTaltenia; }
@@ -494,46 +492,22 @@ public class GameManager : ManagerComm {
 			if (gstg.back != string.Empty){ back = (GameObject)Instantiate(Resources.Load("prefab/Game/Back/" + gstg.back), new Vector3(0, 0, 0), Quaternion.identity); }
 			else{ back = (GameObject)Instantiate(Resources.Load("prefab/Game/Back/Wafu"), new Vector3(0, 0, 0), Quaternion.identity); }
 			if (!back){ Debug.LogError("back is not found."); }
-			Vector3 vs;
-			vs = back.transform.localScale;
-			vs.x = back.transform.localScale.x * backScale;
-			back.transform.localScale = vs;
-			Vector3 vs2;
-			vs2 = back.transform.localScale;
-			vs2.y = back.transform.localScale.y * backScale;
-			back.transform.localScale = vs2;
-			Vector3 vs3;
-			vs3 = back.transform.localScale;
-			vs3.z = back.transform.localScale.z * backScale;
-			back.transform.localScale = vs3;
-			Vector3 bp;
-			bp = back.transform.position;
+			back.transform.localScale *= backScale;
+			Vector3 bp = back.transform.position;
 			bp.y = back.transform.position.y + backHeightOffset;
 			back.transform.position = bp;
 			mc.camera.farClipPlane = farClipPlane;
 			back.transform.parent = this.gameObject.transform;
 			if (gstg.backAcce){
 				backAcce = (GameObject)Instantiate(gstg.backAcce);
-				Vector3 vs4;
-				vs4 = backAcce.transform.localScale;
-				vs4.x = backAcce.transform.localScale.x * backScale;
-				backAcce.transform.localScale = vs4;
-				Vector3 vs5;
-				vs5 = backAcce.transform.localScale;
-				vs5.y = backAcce.transform.localScale.y * backScale;
-				backAcce.transform.localScale = vs5;
-				Vector3 vs6;
-				vs6 = backAcce.transform.localScale;
-				vs6.z = backAcce.transform.localScale.z * backScale;
-				backAcce.transform.localScale = vs6;
-				Vector3 bp2;
-				bp2 = backAcce.transform.position;
+				backAcce.transform.localScale *= backScale;
+				Vector3 bp2 = backAcce.transform.position;
 				bp2.y = backAcce.transform.position.y + backHeightOffset;
 				backAcce.transform.position = bp2;
 				backAcce.transform.parent = this.gameObject.transform;
 			}
 		} else {
-			mc.camera.farClipPlane = 10.0f;
+			mc.camera.farClipPlane = farClipPlane;
 		}
 		// markName refers to the same array as the chosen language array. The loop below copies
 		// each element onto itself, so markName_en and markName_ja must have the same length.
@@ -573,18 +547,7 @@ public class GameManager : ManagerComm {
 		if (don){ Destroy(don); }
 		don = (GameObject)Instantiate(Resources.Load("prefab/Game/Stage/" + stg.stageTag), new Vector3(0, 0, 0), Quaternion.identity);
 		if (!don){ Debug.LogError("don is not found."); }
-		Vector3 v;
-		v = don.transform.localScale;
-		v.x = don.transform.localScale.x * mottoScale;
-		don.transform.localScale = v;
-		Vector3 v2;
-		v2 = don.transform.localScale;
-		v2.y = don.transform.localScale.y * mottoScale;
-		don.transform.localScale = v2;
-		Vector3 v3;
-		v3 = don.transform.localScale;
-		v3.z = don.transform.localScale.z * mottoScale;
-		don.transform.localScale = v3;
+		don.transform.localScale *= mottoScale;
 		don.transform.parent = this.gameObject.transform;
 		futa = don.transform.FindChild("Futa").gameObject;
 		if (!futa){ Debug.LogError("futa is not found."); }
@@ -592,7 +555,6 @@ public class GameManager : ManagerComm {
 		moveObject = new Array();
 		GameObject tmp;
 		for (int i = 0; i < gstg.moveObjectName.Length; i++) {
-			tmp = null;
 			tmp = don.transform.FindChild(gstg.moveObjectName[i]).gameObject;
 			if (tmp) { moveObject.Add(tmp); } else { Debug.LogError("moveObjectName is not found."); }
 		}
@@ -680,23 +642,11 @@ public class GameManager : ManagerComm {
 			// top of the screen gives 0, and a tap at the bottom edge of the shooting area gives
 			// 0.4. A lower tap drops the chick from lower down.
 			float z_down = (z_max - z_min) * (Screen.height - p.y) / (Screen.height - Screen.height * 1.2f / 3);
-			Vector3 gp;
-			gp = gun.transform.position;
+			Vector3 gp = gun.transform.position;
 			gp.y = mc.transform.position.y - z_down;
 			gun.transform.position = gp;
 			taltenia = Comm.InstantiateTaltenia((GameObject)arrNextTaltenia[0], gun.transform.position, gun.transform.rotation, talteniaManager);
-			Vector3 v;
-			v = taltenia.transform.localScale;
-			v.x = taltenia.transform.localScale.x * mottoScale;
-			taltenia.transform.localScale = v;
-			Vector3 v2;
-			v2 = taltenia.transform.localScale;
-			v2.y = taltenia.transform.localScale.y * mottoScale;
-			taltenia.transform.localScale = v2;
-			Vector3 v3;
-			v3 = taltenia.transform.localScale;
-			v3.z = taltenia.transform.localScale.z * mottoScale;
-			taltenia.transform.localScale = v3;
+			taltenia.transform.localScale *= mottoScale;
 			// The shot chick is removed and the queue is refilled right away, so arrNextTaltenia[0] is
 			// valid for the next shot and for GetNextTalteniaTexture.
 			arrNextTaltenia.Shift();
@@ -726,12 +676,10 @@ public class GameManager : ManagerComm {
 		float xd = mc.transform.position.x;
 		float zd = mc.transform.position.z;
 		float len = Mathf.Sqrt(xd * xd + zd * zd);
-		Vector3 v;
-		v = mc.transform.position;
+		Vector3 v = mc.transform.position;
 		v.x = len * Mathf.Cos(cameraDegree);
 		mc.transform.position = v;
-		Vector3 v2;
-		v2 = mc.transform.position;
+		Vector3 v2 = mc.transform.position;
 		v2.z = len * Mathf.Sin(cameraDegree);
 		mc.transform.position = v2;
 		float heightDelta = (py.y - p.y) * 0.01f;
@@ -739,8 +687,7 @@ public class GameManager : ManagerComm {
 		// The height change is skipped entirely when it would leave the 2–3.8 range. It is not
 		// clamped, so a fast drag near a limit can stop short of that limit.
 		if (cameraMinHeight <= height && height <= cameraMaxHeight) {
-			Vector3 v3;
-			v3 = mc.transform.position;
+			Vector3 v3 = mc.transform.position;
 			v3.y = mc.transform.position.y + heightDelta;
 			mc.transform.position = v3;
 		}
@@ -777,8 +724,7 @@ public class GameManager : ManagerComm {
 		while(arrNextTaltenia.length < 4){
 			if ((BulletSelector)arrTaltenia[taltenia_count].GetComponent(typeof(BulletSelector)) != null){ arrNextTaltenia.Add(GetBulletFromBulletSet(arrTaltenia[taltenia_count])); }
 			else{ arrNextTaltenia.Add(arrTaltenia[taltenia_count]); }
-			GameObject obj;
-			obj = (GameObject)arrNextTaltenia[0];
+			GameObject obj = (GameObject)arrNextTaltenia[0];
 			// Only the head of the queue is checked, so the angel sound can play again on every
 			// loop that leaves an angel at the front.
 			if(obj.name == "angel"){ Comm.PlaySound("Angel"); }
@@ -793,9 +739,7 @@ public class GameManager : ManagerComm {
 	/// <returns>ひよこをストックに戻せるならばtrue。</returns>
 	public override bool IsButtonStockEnable() {
 		bool flag = false;
-		GameObject obj;
-		foreach (GameObject item in arrStockTaltenia) {
-			obj = item;
+		foreach (GameObject obj in arrStockTaltenia) {
 			// Returns true when any stock slot is empty. An empty slot holds a null entry, which
 			// comes from new Array(stockNum) or from UseStockTaltenia.
 			if (!obj){ flag = true; }
@@ -934,9 +878,7 @@ public class GameManager : ManagerComm {
 		soundBGM.pitch = originalPitch;
 		soundBGM.Play();
 		futa.SendMessage("MoveStart");
-		GameObject obj;
-		foreach (GameObject item in moveObject) {
-			obj = (GameObject)item;
+		foreach (GameObject obj in moveObject) {
 			obj.SendMessage("Move");
 		}
 		isMovingCamera = false;
@@ -994,7 +936,6 @@ public class GameManager : ManagerComm {
 		gachaCountAngel = 0;
 		bigTalteniaIdx = 999;
 		int h;
-		h = default(int);
 		Array arr = new Array();
 		for (int i = 0; i < Manager.highScoreRecordMax; i++) {
 			if (Manager.gameMode == 0){ arr.Add(stg.arrHighScoreClassic[i]); }
@@ -1021,7 +962,7 @@ public class GameManager : ManagerComm {
 		// appended for gameMode 0 and the bare stage tag otherwise, which matches ShowLeaderBoard.
 		if (personalRank == 0){
 			if (Manager.gameMode == 0){ Binding.SendScore((int)arr[0], stg.stageTag + "Classic"); }
-			else{ Binding.SendScore((int)arr[0], stg.stageTag + ""); }
+			else{ Binding.SendScore((int)arr[0], stg.stageTag.ToString()); }
 		}
 		if (Manager.gameMode == 0){ stg.arrHighScoreClassic = (int[])arr.ToBuiltin(typeof(int)); }
 		else{ stg.arrHighScoreAdvance = (int[])arr.ToBuiltin(typeof(int)); }
@@ -1053,7 +994,7 @@ public class GameManager : ManagerComm {
 	/// </summary>
 	public override void ShowLeaderBoard(){
 		if (Manager.gameMode == 0){ Binding.ShowLeadersBoard(stg.stageTag + "Classic"); }
-		else{ Binding.ShowLeadersBoard(stg.stageTag + ""); }
+		else{ Binding.ShowLeadersBoard(stg.stageTag.ToString()); }
 	}
 
 	/// <summary>
@@ -1073,7 +1014,6 @@ public class GameManager : ManagerComm {
 	/// <returns>称号のインデックス。</returns>
 	public override int GetMarkIdx(int s) {
 		int idx;
-		idx = default(int);
 		// The scan runs from the highest threshold down and stops at index 1. A score must be
 		// strictly greater than markValue[idx] to earn that title, so a score equal to a threshold
 		// falls one title lower. Index 0 is the fallback, so markValue[0] is never compared. The
@@ -1136,15 +1076,12 @@ public class GameManager : ManagerComm {
 	/// 存在しているひよこを探して削除する。シーン移動するときに削除する。
 	/// </summary>
 	private void CleanUp(){
-		GameObject gobj;
 		GameObject[] taltenia = GameObject.FindGameObjectsWithTag("Taltenia");
-		foreach (GameObject gobj1 in taltenia) {
-			gobj = gobj1;
+		foreach (GameObject gobj in taltenia) {
 			Destroy(gobj);
 		}
 		GameObject[] taltenia2 = GameObject.FindGameObjectsWithTag("Taltenia2");
-		foreach (GameObject gobj2 in taltenia2) {
-			gobj = gobj2;
+		foreach (GameObject gobj in taltenia2) {
 			Destroy(gobj);
 		}
 	}
@@ -1172,8 +1109,7 @@ public class GameManager : ManagerComm {
 					GameObject obj = null;
 					if (gstg.penaltyTaltenia == string.Empty){ obj = (GameObject)Resources.Load("TalteniaGame/Item/bomb"); }
 					else {
-						GameObject tmp = null;
-						tmp = (GameObject)Resources.Load("TalteniaGame/" + gstg.penaltyTaltenia);
+						GameObject tmp = (GameObject)Resources.Load("TalteniaGame/" + gstg.penaltyTaltenia);
 						if(null != (BulletSelector)tmp.GetComponent(typeof(BulletSelector))){
 							((BulletSelector)tmp.GetComponent(typeof(BulletSelector))).Init();
 							obj = GetBulletFromBulletSet(tmp);
@@ -1200,7 +1136,7 @@ public class GameManager : ManagerComm {
 	/// <returns>次に出すひよこが輝くならばtrue。</returns>
 	public override bool IsNextBlink(){
 		GameObject n = arrNextTaltenia[0] as GameObject;
-		return n.name == "angel" ? true : false;
+		return n.name == "angel";
 	}
 
 	/// <summary>
@@ -1221,13 +1157,10 @@ public class GameManager : ManagerComm {
 	/// </summary>
 	/// <returns>1フレームごとに進行するループ処理。</returns>
 	public override IEnumerator BombTaltenia() {
-		int de;
-		de = default(int);
 		if(bombEffect){ Instantiate(bombEffect); }
 		Rigidbody rig = null;
 		for (int i = 0, n = GameObject.FindGameObjectsWithTag("Taltenia").Length; i < n; i++) {
 			int j;
-			j = default(int);
 			// FixedJoints are removed so the stacked chicks separate before the upward force
 			// scatters them.
 			Component[] joints = GameObject.FindGameObjectsWithTag("Taltenia")[i].GetComponents(typeof(FixedJoint));
@@ -1235,16 +1168,16 @@ public class GameManager : ManagerComm {
 				Destroy(joints[j]);
 			}
 			rig = (Rigidbody)GameObject.FindGameObjectsWithTag("Taltenia")[i].GetComponent(typeof(Rigidbody));
-			rig.rigidbody.AddForce(new Vector3(Random.Range(-100, 100), 800.0f, Random.Range(-100, 100)));
+			rig.AddForce(new Vector3(Random.Range(-100, 100), 800.0f, Random.Range(-100, 100)));
 		}
 		for (int i = 0, n = GameObject.FindGameObjectsWithTag("Taltenia2").Length; i < n; i++) {
 			rig = (Rigidbody)GameObject.FindGameObjectsWithTag("Taltenia2")[i].GetComponent(typeof(Rigidbody));
-			rig.rigidbody.AddForce(new Vector3(Random.Range(-100, 100), 800.0f, Random.Range(-100, 100)));
+			rig.AddForce(new Vector3(Random.Range(-100, 100), 800.0f, Random.Range(-100, 100)));
 		}
 		if (gstg.bombObject != null){
-			for (de = 0; de < gstg.bombObject.Length; de++) {
-				if (gstg.bombObject[de] != null){
-					BombObject bo = gstg.bombObject[de];
+			for (int i = 0; i < gstg.bombObject.Length; i++) {
+				if (gstg.bombObject[i] != null){
+					BombObject bo = gstg.bombObject[i];
 					Transform t = don.transform.FindChild(bo.objName);
 					if (t != null){
 						GameObject o = t.gameObject;
@@ -1275,7 +1208,6 @@ public class GameManager : ManagerComm {
 		if((!isBombed && cmode == gmode.GameOver) || cmode == gmode.GameOver2){
 			GameObject obj = null;
 			float s;
-			s = default(float);
 			isBombed = true;
 			// Ranks 0–2 get a crown, so crownTaltenia needs at least three entries. Otherwise a
 			// matched big chick falls, and it grows by 0.5 with each index. Otherwise there is a
@@ -1305,15 +1237,12 @@ public class GameManager : ManagerComm {
 	/// Taltenia、Taltenia2タグを持つGameObjectのRigidbodyをWakeUpで起こす。
 	/// </summary>
 	public override void AllTalteniaWakeUp() {
-		GameObject gobj;
 		GameObject[] taltenia = GameObject.FindGameObjectsWithTag("Taltenia");
-		foreach (GameObject gobj1 in taltenia) {
-			gobj = gobj1;
+		foreach (GameObject gobj in taltenia) {
 			if(gobj){ gobj.rigidbody.WakeUp(); }
 		}
 		GameObject[] taltenia2 = GameObject.FindGameObjectsWithTag("Taltenia2");
-		foreach (GameObject gobj2 in taltenia2) {
-			gobj = gobj2;
+		foreach (GameObject gobj in taltenia2) {
 			if(gobj){ gobj.rigidbody.WakeUp(); }
 		}
 	}
@@ -1413,7 +1342,7 @@ public class GameManager : ManagerComm {
 	/// </summary>
 	/// <returns>ステージのタグ。</returns>
 	public override string GetStageTag() {
-		return stg.stageTag + "";
+		return stg.stageTag.ToString();
 	}
 
 }

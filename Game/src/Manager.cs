@@ -86,9 +86,8 @@ public class Manager : MonoBehaviour {
 	//Awake
     public virtual void Awake()
 	{
-		var frmRate = 20.0f;
         // Caps the frame rate at 20; the 500-frame count in GarbageCollection assumes this rate.
-        Application.targetFrameRate = (int)frmRate;
+        Application.targetFrameRate = 20;
         initScreen();
     }
     
@@ -108,8 +107,8 @@ public class Manager : MonoBehaviour {
 		scaledMatrix = Matrix4x4.Scale(new Vector3(s, s, s));
 		
 		// Screen size in design units; on a 1280x2400 screen s is 2, giving 640x1200.
-		sw = (float)(Screen.width / s);
-        sh = (float)(Screen.height / s);
+		sw = Screen.width / s;
+        sh = Screen.height / s;
         
 		// Needs a child named NowLoading, or ShowNowLoading and HideNowLoading cannot work.
 		nowLoading = this.gameObject.transform.FindChild("NowLoading").gameObject;
@@ -322,6 +321,4 @@ public class Manager : MonoBehaviour {
 	        currentManager=null;
 	    }
 	}
-
-    public virtual void Main() {}
 }

@@ -21,6 +21,4 @@ public class OpenFuta : MonoBehaviour {
     {
 		gameObject.SetActive(false);
     }
-
-    public virtual void Main() {}
 }

@@ -83,8 +83,6 @@ public class StageDataGame : MonoBehaviour {
 			bulletSelector.Init();
 		}
 	}
-
-    public virtual void Main() {}
 }
 
 
@@ -119,5 +117,4 @@ public class StageDataGameTest : MonoBehaviour {
 		}
 	}
 	
-    public virtual void Main() {}
 }

@@ -25,6 +25,4 @@ public class Taltenia2Bomb : MonoBehaviour {
             }
         }
     }
-
-	public virtual void Main() {}
 }

@@ -25,6 +25,4 @@ public class Taltenia2Grape : MonoBehaviour {
             }
         }
     }
-
-	public virtual void Main() {}
 }

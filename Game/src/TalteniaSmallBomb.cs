@@ -60,8 +60,6 @@ public class TalteniaSmallBomb: MonoBehaviour {
 		if (GameManager.cmode  == gmode.Game ) gmgr.SmallBombTalteniaBombed (this.gameObject);
 		yield break;
 	}
-
-	public virtual void Main() {}
 }
 
 
@@ -139,7 +137,6 @@ public class TalteniaSmallBombBurger: MonoBehaviour {
 		}
 	}
 	
-	public virtual void Main() {}
 }
 
 
@@ -215,7 +212,6 @@ public class TalteniaSmallBombGrape: MonoBehaviour {
 		}
 	}
 	
-	public virtual void Main() {}
 }
 
 
@@ -279,7 +275,6 @@ public class TalteniaSmallBombHoney: MonoBehaviour {
 	}
 	
 	
-	public virtual void Main() {}
 }
 
 
@@ -355,7 +350,6 @@ public class TalteniaSmallBombPiece: MonoBehaviour {
 		}
 	}
 	
-	public virtual void Main() {}
 }
 
 
@@ -433,5 +427,4 @@ public class TalteniaSmallBombPresent: MonoBehaviour {
 		if(obj) obj.rigidbody.AddRelativeForce(0,Random.Range(500,1000),0);
 	}
 	
-	public virtual void Main() {}
 }

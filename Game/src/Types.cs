@@ -1,5 +1,4 @@
 using System;
-#pragma warning disable 219, 414
 /// <summary>
 /// Gacha screen stages.
 /// </summary>
