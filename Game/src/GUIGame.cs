@@ -90,7 +90,7 @@ public class GUIGame : GUIComm {
 		GUILayout.Space(5);
 
 		// NEXT表示
-		if(Manager.nextTalteniaPosition == 0) {
+		if(Manager.nextTalteniaPosition == (int)eNextTalteniaPosition.Left) {
 			ShowNextTaltenia();
 		} 
 
@@ -109,7 +109,7 @@ public class GUIGame : GUIComm {
 		GUILayout.FlexibleSpace();
 
 		// NEXT表示
-		if(Manager.nextTalteniaPosition == 0) {
+		if(Manager.nextTalteniaPosition == (int)eNextTalteniaPosition.Left) {
 			ShowScore();
 		} 
 
@@ -240,7 +240,7 @@ public class GUIGame : GUIComm {
 			GUILayout.Space(5);
 
 			// 左に置いてある場合は、スペースで体裁を整える
-			if(Manager.nextTalteniaPosition==1) {
+			if(Manager.nextTalteniaPosition == (int)eNextTalteniaPosition.Right) {
 				GUILayout.FlexibleSpace();
 			} // if
 
@@ -250,7 +250,7 @@ public class GUIGame : GUIComm {
 			GUILayout.EndVertical();
 
 			// 右つめ用のスペースを作る
-			if(Manager.nextTalteniaPosition==0) {
+			if(Manager.nextTalteniaPosition == (int)eNextTalteniaPosition.Left) {
 				GUILayout.FlexibleSpace();
 			} // if
 

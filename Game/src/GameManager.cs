@@ -163,7 +163,7 @@ public class GameManager : ManagerComm {
 	public override int GetHighScore(int idx) {
 		// Any gameMode other than 0 reads the Advance table, matching the split used when the
 		// scores are saved.
-		if (Manager.gameMode != 0){ return stg.arrHighScoreAdvance[idx]; }
+		if (Manager.gameMode != (int)eGameMode.Classic){ return stg.arrHighScoreAdvance[idx]; }
 		return stg.arrHighScoreClassic[idx];
 	}
 
@@ -488,7 +488,7 @@ public class GameManager : ManagerComm {
 		mottoScale = sv + (mgr.GetScreenWidth() / mgr.GetScreenHeight() - 0.5625f) / 2;
 		if (mottoScale < sv) { mottoScale = sv; }
 		if (mottoScale > (sv + sMax)) { mottoScale = sv + sMax; }
-		if (Manager.isvBackModel == 1){
+		if (Manager.isvBackModel == (int)eIsvBackModel.Visible){
 			if (gstg.back != string.Empty){ back = (GameObject)Instantiate(Resources.Load("prefab/Game/Back/" + gstg.back), new Vector3(0, 0, 0), Quaternion.identity); }
 			else{ back = (GameObject)Instantiate(Resources.Load("prefab/Game/Back/Wafu"), new Vector3(0, 0, 0), Quaternion.identity); }
 			if (!back){ Debug.LogError("back is not found."); }
@@ -858,7 +858,7 @@ public class GameManager : ManagerComm {
 		InitDon();
 		mc.transform.position = cameraOriginalPosition;
 		mc.transform.rotation = cameraOriginalRotation;
-		arrIsLifeEffecting = new bool[10];
+		arrIsLifeEffecting = new bool[lifeMax];
 		for (int i = 0; i < arrIsLifeEffecting.Length; i++) {
 			arrIsLifeEffecting[i] = false;
 		}
@@ -884,7 +884,7 @@ public class GameManager : ManagerComm {
 		isMovingCamera = false;
 		shootedTaltenia = 0;
 		falledTaltenia = 0;
-		life = 10;
+		life = lifeMax;
 		isBombed = false;
 		arrNextTaltenia = new Array();
 		// Stock slots are filled from the player's equipped items in order. More than stockNum
@@ -938,7 +938,7 @@ public class GameManager : ManagerComm {
 		int h;
 		Array arr = new Array();
 		for (int i = 0; i < Manager.highScoreRecordMax; i++) {
-			if (Manager.gameMode == 0){ arr.Add(stg.arrHighScoreClassic[i]); }
+			if (Manager.gameMode == (int)eGameMode.Classic){ arr.Add(stg.arrHighScoreClassic[i]); }
 			else{ arr.Add(stg.arrHighScoreAdvance[i]); }
 		}
 		// The first stored score that the new score equals or beats sets the rank, so a tie takes
@@ -957,14 +957,14 @@ public class GameManager : ManagerComm {
 		// Sorting ascending and then reversing leaves the table highest first. RemoveAt(10) drops
 		// the lowest entry after the new score was added. This assumes the table held exactly ten
 		// scores, so highScoreRecordMax must stay at 10 or the index is off.
-		arr.RemoveAt(10);
+		arr.RemoveAt(Manager.highScoreRecordMax);
 		// Only a new first place is sent to the leaderboard. The board name gets "Classic"
 		// appended for gameMode 0 and the bare stage tag otherwise, which matches ShowLeaderBoard.
 		if (personalRank == 0){
-			if (Manager.gameMode == 0){ Binding.SendScore((int)arr[0], stg.stageTag + "Classic"); }
+			if (Manager.gameMode == (int)eGameMode.Classic){ Binding.SendScore((int)arr[0], stg.stageTag + "Classic"); }
 			else{ Binding.SendScore((int)arr[0], stg.stageTag.ToString()); }
 		}
-		if (Manager.gameMode == 0){ stg.arrHighScoreClassic = (int[])arr.ToBuiltin(typeof(int)); }
+		if (Manager.gameMode == (int)eGameMode.Classic){ stg.arrHighScoreClassic = (int[])arr.ToBuiltin(typeof(int)); }
 		else{ stg.arrHighScoreAdvance = (int[])arr.ToBuiltin(typeof(int)); }
 		markIdx = GetMarkIdx(settledScore);
 		isvMark = false;
@@ -993,7 +993,7 @@ public class GameManager : ManagerComm {
 	/// リーダーボードを表示する。
 	/// </summary>
 	public override void ShowLeaderBoard(){
-		if (Manager.gameMode == 0){ Binding.ShowLeadersBoard(stg.stageTag + "Classic"); }
+		if (Manager.gameMode == (int)eGameMode.Classic){ Binding.ShowLeadersBoard(stg.stageTag + "Classic"); }
 		else{ Binding.ShowLeadersBoard(stg.stageTag.ToString()); }
 	}
 

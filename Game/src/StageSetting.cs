@@ -36,7 +36,7 @@ public class StageDataGame : MonoBehaviour {
 		var i = 0;
 		// Game mode 0 loads the classic list and any other value loads the advance list, so
 		// arrTaltenia is rebuilt to that list's length on each Init.
-		if (Manager.gameMode == 0)
+		if (Manager.gameMode == (int)eGameMode.Classic)
 		{
 			arrTaltenia = new GameObject[arrTalteniaClassic.Length];
 			for (i = 0; i < arrTalteniaClassic.Length; i++)
@@ -99,7 +99,7 @@ public class StageDataGameTest : MonoBehaviour {
 	private string[] arrTalteniaClassic;
     public virtual void Init() {
 		var i = 0;
-		if (Manager.gameMode == 0)
+		if (Manager.gameMode == (int)eGameMode.Classic)
 		{
 			arrTaltenia = new GameObject[arrTalteniaClassic.Length];
 			for (i = 0; i < arrTalteniaClassic.Length; i++)
