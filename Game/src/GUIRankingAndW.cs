@@ -71,9 +71,8 @@ public class GUIRankingAndW : GUIComm {
 	public override IEnumerator GetRanking() {
 		mgr.ShowNowLoading();
 		yield return new WaitForSeconds(0.1f);
-		GameObject rnkObj;
 		// A new GameObject is made on every call and destroyed once the lookup has returned.
-		rnkObj= new GameObject("_AndroidRanking");
+		GameObject rnkObj = new GameObject("_AndroidRanking");
 		rnkObj.AddComponent(typeof(AndroidRanking));
 		int stageID= ((AndroidRanking)rnkObj.GetComponent(typeof(AndroidRanking))).ConvertStageTagToInt(gmgr.GetStageTag());
 		// When the stage ID is -1, isGotData stays false, so only the gray backdrop and footer are

@@ -553,9 +553,8 @@ public class GameManager : ManagerComm {
 		if (!futa){ Debug.LogError("futa is not found."); }
 		if (!futa.GetComponent("OpenFuta")){ futa.AddComponent("OpenFuta"); }
 		moveObject = new Array();
-		GameObject tmp;
 		for (int i = 0; i < gstg.moveObjectName.Length; i++) {
-			tmp = don.transform.FindChild(gstg.moveObjectName[i]).gameObject;
+			GameObject tmp = don.transform.FindChild(gstg.moveObjectName[i]).gameObject;
 			if (tmp) { moveObject.Add(tmp); } else { Debug.LogError("moveObjectName is not found."); }
 		}
 	}
@@ -620,9 +619,8 @@ public class GameManager : ManagerComm {
 	/// <param name="trn">親となるTransform。</param>
 	/// <param name="func">実行するメソッド名。</param>
 	public override void MoveTalteniaParts(Transform trn, string func){
-		Transform t = null;
 		for (int i = 0; i < trn.GetChildCount(); i++) {
-			t = trn.GetChild(i);
+			Transform t = trn.GetChild(i);
 			if(t && t.name == "TalteniaBody"){ t.SendMessage(func); }
 		}
 	}

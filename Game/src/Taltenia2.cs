@@ -19,10 +19,9 @@ public class Taltenia2 : MonoBehaviour
 		
 		if(coll.gameObject.tag == "Taltenia")
 		{
-			FixedJoint fj = null;
 			// The joint sits on the other object and points at this parent's rigidbody; a torque
 			// of 0.2 lets it break easily.
-			fj = (FixedJoint)coll.gameObject.AddComponent(typeof(FixedJoint));
+			FixedJoint fj = (FixedJoint)coll.gameObject.AddComponent(typeof(FixedJoint));
 			fj.breakTorque = torque;
 			fj.connectedBody = gameObject.transform.parent.rigidbody;
 		}

@@ -17,8 +17,7 @@ public class Taltenia2Honey : MonoBehaviour
 		// Unlike Taltenia2, this also sticks to "Taltenia2"-tagged objects.
 		if((coll.gameObject.tag == "Taltenia") || (coll.gameObject.tag == "Taltenia2"))
 		{
-			FixedJoint fj = null;
-			fj = (FixedJoint)coll.gameObject.AddComponent(typeof(FixedJoint));
+			FixedJoint fj = (FixedJoint)coll.gameObject.AddComponent(typeof(FixedJoint));
 			fj.breakTorque = torque;
 			fj.connectedBody = gameObject.transform.parent.rigidbody;
 		}

@@ -17,8 +17,7 @@ public class Taltenia2Mag : MonoBehaviour
 		// This sticks to both "Taltenia" and "Taltenia2" tags, with the same weak joint as Taltenia2.
 		if((coll.gameObject.tag == "Taltenia") || (coll.gameObject.tag == "Taltenia2"))
 		{
-			FixedJoint fj = null;
-			fj = (FixedJoint)coll.gameObject.AddComponent(typeof(FixedJoint));
+			FixedJoint fj = (FixedJoint)coll.gameObject.AddComponent(typeof(FixedJoint));
 			fj.breakTorque = torque;
 			fj.connectedBody = gameObject.transform.parent.rigidbody;
 		}

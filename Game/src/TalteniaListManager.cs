@@ -243,9 +243,8 @@ public class TalteniaListManager : ManagerComm
 	}
 	
 	public override void AddMyTalteniaMark(GameObject obj){
-		GameObject markobj = null;
 		// The mark is named "mark" so DeleteMyTalteniaMark can find it among the children.
-		markobj = Instantiate(hashMark[cListName] as GameObject,obj.transform.position,obj.transform.rotation) as GameObject;
+		GameObject markobj = Instantiate(hashMark[cListName] as GameObject,obj.transform.position,obj.transform.rotation) as GameObject;
 		markobj.transform.localScale = new Vector3(pscale,pscale,pscale);
 		markobj.name = "mark";
 		markobj.transform.parent = obj.transform;

@@ -29,10 +29,9 @@ public class TitleManager : ManagerComm {
 	public override void  StartTitleManager(tmode startGUI) {
 		base.StartManager();
 		var stgData = new UnityScript.Lang.Array();
-		GameObject prefab = null;
 		for (var i = 0; i < this.mgr.stgs.Length; i++) {
 			// A missing prefab makes Resources.Load return null and the next line throws.
-			prefab = (GameObject)Resources.Load("prefab/Title/StageData/" + this.mgr.stgs[i].stageTag);
+			GameObject prefab = (GameObject)Resources.Load("prefab/Title/StageData/" + this.mgr.stgs[i].stageTag);
 			((StageDataTitle)prefab.GetComponent(typeof( StageDataTitle))).Init();
 			stgData.Add((StageDataTitle)prefab.GetComponent(typeof( StageDataTitle)));
 		}

@@ -11,9 +11,8 @@ public class honeyTrigger : MonoBehaviour {
 	public void OnTriggerEnter(Collider coll) {
 		if (GameManager.cmode==gmode.Game)
 		if (coll.gameObject.tag == "Taltenia" || coll.gameObject.tag == "Taltenia2" ) {
-			FixedJoint joint = null; 
 			// Each entry adds a new FixedJoint, so re-entering stacks joints on the same chick.
-			joint = (FixedJoint)coll.gameObject.AddComponent (typeof(FixedJoint));
+			FixedJoint joint = (FixedJoint)coll.gameObject.AddComponent (typeof(FixedJoint));
 			joint.breakTorque =torque;
 			joint.connectedBody = this.gameObject.transform.parent.rigidbody;
 	    }

@@ -32,8 +32,7 @@ public class pieceTrigger : MonoBehaviour
 		if (GameManager.cmode==gmode.Game)
 		if (isUp || pizzaManager.isUp != 3) {
 			if (coll.gameObject.tag == "Taltenia") {
-				FixedJoint joint = null; 
-				joint = (FixedJoint)coll.gameObject.AddComponent (typeof(FixedJoint));
+				FixedJoint joint = (FixedJoint)coll.gameObject.AddComponent (typeof(FixedJoint));
 				joint.breakTorque =torque;
 				joint.connectedBody = this.gameObject.transform.parent.rigidbody;
 			}

@@ -26,9 +26,8 @@ public class pizzaManager : MonoBehaviour
 		// The inspector array is shared statically so every pieceTrigger can read it.
 		pizzaUpHeight = this._pizzaUpHeight;
 		shuffle(pizzaUpHeight);
-		GameObject g = null;
 		for (int i = 0; i < this.piece.Length; i++) {
-			g = this.piece[i].transform.FindChild("Trigger").gameObject;
+			GameObject g = this.piece[i].transform.FindChild("Trigger").gameObject;
 			// Each piece needs a child named "Trigger" that handles Init.
 			g.SendMessage("Init");
 		}
@@ -39,9 +38,8 @@ public class pizzaManager : MonoBehaviour
 	public void Reset() {
 		// Clearing the shared count lets three slices rise again.
 		isUp = 0;
-		GameObject g = null;
 		for (int i = 0; i < this.piece.Length; i++) {
-			g = this.piece[i].transform.FindChild("Trigger").gameObject;
+			GameObject g = this.piece[i].transform.FindChild("Trigger").gameObject;
 			g.SendMessage("Reset");
 		}
 	}

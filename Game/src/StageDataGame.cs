@@ -76,9 +76,8 @@ public class StageDataGame : MonoBehaviour {
 	/// </summary>
 	public virtual void InitBulletSelector( GameObject obj)
 	{	
-		BulletSelector bulletSelector = null;
 		// Prefabs with no BulletSelector component are skipped without error.
-		bulletSelector = obj.GetComponent("BulletSelector") as BulletSelector;
+		BulletSelector bulletSelector = obj.GetComponent("BulletSelector") as BulletSelector;
 		if( bulletSelector){
 			bulletSelector.Init();
 		}
