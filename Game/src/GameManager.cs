@@ -720,7 +720,7 @@ public class GameManager : ManagerComm {
 		// The queue is kept at four chicks, and arrTaltenia is cycled in order. A prefab with a
 		// BulletSelector adds the bullet it picks rather than itself.
 		while(arrNextTaltenia.length < 4){
-			if ((BulletSelector)arrTaltenia[taltenia_count].GetComponent(typeof(BulletSelector)) != null){ arrNextTaltenia.Add(GetBulletFromBulletSet(arrTaltenia[taltenia_count])); }
+			if (arrTaltenia[taltenia_count].GetComponent(typeof(BulletSelector)) != null){ arrNextTaltenia.Add(GetBulletFromBulletSet(arrTaltenia[taltenia_count])); }
 			else{ arrNextTaltenia.Add(arrTaltenia[taltenia_count]); }
 			GameObject obj = (GameObject)arrNextTaltenia[0];
 			// Only the head of the queue is checked, so the angel sound can play again on every
@@ -933,7 +933,6 @@ public class GameManager : ManagerComm {
 		gachaCountScore = 0;
 		gachaCountAngel = 0;
 		bigTalteniaIdx = 999;
-		int h;
 		Array arr = new Array();
 		for (int i = 0; i < Manager.highScoreRecordMax; i++) {
 			if (Manager.gameMode == (int)eGameMode.Classic){ arr.Add(stg.arrHighScoreClassic[i]); }
@@ -943,7 +942,7 @@ public class GameManager : ManagerComm {
 		// the higher place. If no entry is beaten, personalRank stays 999, and that value means
 		// unranked to FallBigTaltenia and the result screens.
 		for (int i = 0; i < arr.length; i++) {
-			h = (int)arr[i];
+			int h = (int)arr[i];
 			if (settledScore >= h){
 				personalRank = i;
 				break;
@@ -1011,13 +1010,12 @@ public class GameManager : ManagerComm {
 	/// <param name="s">スコア。</param>
 	/// <returns>称号のインデックス。</returns>
 	public override int GetMarkIdx(int s) {
-		int idx;
 		// The scan runs from the highest threshold down and stops at index 1. A score must be
 		// strictly greater than markValue[idx] to earn that title, so a score equal to a threshold
 		// falls one title lower. Index 0 is the fallback, so markValue[0] is never compared. The
 		// result also indexes gachaValue and markName, so all three arrays must have the same
 		// length.
-		for (idx = markValue.Length - 1; idx > 0; idx--) {
+		for (int idx = markValue.Length - 1; idx > 0; idx--) {
 			if (s > markValue[idx]) { return idx; }
 		}
 		return 0;
@@ -1108,7 +1106,7 @@ public class GameManager : ManagerComm {
 					if (gstg.penaltyTaltenia == string.Empty){ obj = (GameObject)Resources.Load("TalteniaGame/Item/bomb"); }
 					else {
 						GameObject tmp = (GameObject)Resources.Load("TalteniaGame/" + gstg.penaltyTaltenia);
-						if(null != (BulletSelector)tmp.GetComponent(typeof(BulletSelector))){
+						if(null != tmp.GetComponent(typeof(BulletSelector))){
 							((BulletSelector)tmp.GetComponent(typeof(BulletSelector))).Init();
 							obj = GetBulletFromBulletSet(tmp);
 						}else{
@@ -1158,11 +1156,10 @@ public class GameManager : ManagerComm {
 		if(bombEffect){ Instantiate(bombEffect); }
 		Rigidbody rig = null;
 		for (int i = 0, n = GameObject.FindGameObjectsWithTag("Taltenia").Length; i < n; i++) {
-			int j;
 			// FixedJoints are removed so the stacked chicks separate before the upward force
 			// scatters them.
 			Component[] joints = GameObject.FindGameObjectsWithTag("Taltenia")[i].GetComponents(typeof(FixedJoint));
-			for (j = 0; j < joints.Length; j++) {
+			for (int j = 0; j < joints.Length; j++) {
 				Destroy(joints[j]);
 			}
 			rig = (Rigidbody)GameObject.FindGameObjectsWithTag("Taltenia")[i].GetComponent(typeof(Rigidbody));
@@ -1179,7 +1176,7 @@ public class GameManager : ManagerComm {
 					Transform t = don.transform.FindChild(bo.objName);
 					if (t != null){
 						GameObject o = t.gameObject;
-						if (null != (Rigidbody)o.GetComponent(typeof(Rigidbody))){
+						if (null != o.GetComponent(typeof(Rigidbody))){
 							Rigidbody r = (Rigidbody)o.GetComponent(typeof(Rigidbody));
 							if (r.isKinematic){ r.isKinematic = false; }
 						}else{
