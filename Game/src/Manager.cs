@@ -165,7 +165,7 @@ public class Manager : MonoBehaviour {
 		{
 				for(int i=0; i<arr1.length; i++)
 				{
-					var mode = true;
+					var isMissing = true;
 					GameObject tmp1 = arr1[i] as GameObject;
 
 					for(int j=0; j<arr2.length; j++)
@@ -173,11 +173,11 @@ public class Manager : MonoBehaviour {
 						GameObject tmp2 = arr2[j] as GameObject;
 
 						//同じものがいるかチェック
-						if(tmp1.name == tmp2.name) { mode = false; break; }
+						if(tmp1.name == tmp2.name) { isMissing = false; break; }
 					}
 
 					//追加で0から初めて全部チェックできたのにないやつはででる
-					if(mode == true) Debug.LogError(grpName + " " + tmp1.name + ":Mismatch!!");	
+					if(isMissing == true) Debug.LogError(grpName + " " + tmp1.name + ":Mismatch!!");	
 				}
 		}
 		else

@@ -10,20 +10,20 @@ public class pieceTrigger : MonoBehaviour
 	private GameObject ch2;
 	private bool isMoving;
 	private bool isUp;
-	private Vector3 bv = new Vector3();
-	private float upHeight = new float ();
+	private Vector3 basePosition = new Vector3();
+	private float upHeight;
 
 	/// <summary>
-	/// Must run before Reset and OnTriggerEnter, since both use piece and bv.
+	/// Must run before Reset and OnTriggerEnter, since both use piece and basePosition.
 	/// </summary>
 	public void Init() {
 		this.piece = this.transform.parent.gameObject;
-		this.bv = this.piece.transform.position;
+		this.basePosition = this.piece.transform.position;
 	}
 	public void Reset() {
 		this.isMoving = false;
 		this.isUp = false;
-		this.piece.transform.position = this.bv;
+		this.piece.transform.position = this.basePosition;
 		
 		taltenia2 = this.piece.transform.FindChild("pizza_Orange").gameObject;
 		taltenia2.SetActiveRecursively(false);
@@ -57,7 +57,7 @@ public class pieceTrigger : MonoBehaviour
 			// eleven frames.
 			this.piece.transform.position = new Vector3(this.piece.transform.position.x,this.piece.transform.position.y+0.05f,this.piece.transform.position.z);
 
-			if (this.piece.transform.position.y - this.bv.y > this.upHeight )
+			if (this.piece.transform.position.y - this.basePosition.y > this.upHeight )
 				this.isMoving = false;
 		}
 	}
