@@ -41,7 +41,6 @@ public class GUIGameOver : GUIComm {
 	private bool		isvBomb;
 	private int			waitcount;
 
-	public GUIGameOver() {}
 	// Use this for initialization
 	public override void Start () {
 	

@@ -13,7 +13,6 @@ public class GUIPrepare : GUIComm {
 	public bbTexture		txArrow;
 	public bbLabel			labelArrow;
 
-	public GUIPrepare() {}
 
 	// Use this for initialization
 	public override void Start () {

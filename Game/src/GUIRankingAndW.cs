@@ -32,7 +32,6 @@ public class GUIRankingAndW : GUIComm {
 	private QuasaTo.ComLib.AnswerRanking				ans;
 	private bool													isGotData;	
 	
-	public GUIRankingAndW() {}
 
 	// Use this for initialization
 	public override void Start () {

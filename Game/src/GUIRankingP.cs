@@ -18,7 +18,6 @@ public class GUIRankingP : GUIComm {
 	[SerializeField]	private	bbButton				buttonBack;
 	
 
-	public GUIRankingP() {}
 
 	// Use this for initialization
 	public override void Start () {

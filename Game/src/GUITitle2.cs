@@ -1,5 +1,4 @@
 using UnityEngine;
-#pragma warning disable 219, 414, 168
 [System.Serializable]
 public class GUITitle2 : GUIComm {
 	

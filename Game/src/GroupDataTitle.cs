@@ -1,5 +1,4 @@
 using UnityEngine;
-#pragma warning disable 219, 414, 168
 [System.Serializable]
 public class GroupDataTitle : MonoBehaviour {
 	
@@ -24,8 +23,5 @@ public class GroupDataTitle : MonoBehaviour {
 	/// </summary>
 	public virtual void  Init() {
 		this.titleMain.Init();
-	}
-	
-	public virtual void  Main() {
 	}
 }

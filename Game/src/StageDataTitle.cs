@@ -1,5 +1,4 @@
 using UnityEngine;
-#pragma warning disable 219, 414, 168
 [System.Serializable]
 public class StageDataTitle : MonoBehaviour {
 	
@@ -8,8 +7,5 @@ public class StageDataTitle : MonoBehaviour {
 	public virtual void  Init() {
 		// Must run before buttonMenu.Show is used on the title screen.
 		this.buttonMenu.Init();
-	}
-	
-	public virtual void  Main() {
 	}
 }

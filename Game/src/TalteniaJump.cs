@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-#pragma warning disable 219, 414, 168
 [System.Serializable]
 public class TalteniaJump : MonoBehaviour {
 	
@@ -46,8 +45,5 @@ public class TalteniaJump : MonoBehaviour {
 		hash.Add("oncompletetarget", this.gameObject);
 		hash.Add("oncomplete", func);
 		iTween.MoveTo(this.gameObject, hash);
-	}
-	
-	public virtual void  Main() {
 	}
 }

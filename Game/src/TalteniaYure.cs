@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-#pragma warning disable 219, 414, 168
 [System.Serializable]
 public class TalteniaYure : MonoBehaviour {
 	
@@ -12,8 +11,5 @@ public class TalteniaYure : MonoBehaviour {
 	}
 	
 	virtual public void  Update() {
-	}
-	
-	public virtual void  Main() {
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-#pragma warning disable 219, 414, 168
 [System.Serializable]
 public class TitleManager : ManagerComm {
 	
@@ -127,8 +126,5 @@ public class TitleManager : ManagerComm {
 		if (Manager.lang == "ja")
 			mesTitle = "アプリ【もっと!ぴよ盛り】";
 		return WWW.EscapeURL(mesTitle);
-	}
-	
-	public virtual void  Main() {
 	}
 }
