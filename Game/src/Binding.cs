@@ -1,5 +1,5 @@
 /**
-	@file	BindingGC.cs
+	@file	Binding.cs
 	@date	2014/04/21
 */
 using UnityEngine;
