@@ -507,7 +507,7 @@ public class GameManager : ManagerComm {
 				backAcce.transform.parent = this.gameObject.transform;
 			}
 		} else {
-			mc.camera.farClipPlane = farClipPlane;
+			mc.camera.farClipPlane = 10.0f;
 		}
 		// markName refers to the same array as the chosen language array. The loop below copies
 		// each element onto itself, so markName_en and markName_ja must have the same length.
@@ -951,9 +951,8 @@ public class GameManager : ManagerComm {
 		arr.Add(settledScore);
 		arr.Sort();
 		arr.Reverse();
-		// Sorting ascending and then reversing leaves the table highest first. RemoveAt(10) drops
-		// the lowest entry after the new score was added. This assumes the table held exactly ten
-		// scores, so highScoreRecordMax must stay at 10 or the index is off.
+		// Sorting ascending and then reversing leaves the table highest first. Removing the entry
+		// at highScoreRecordMax drops the lowest one after the new score was added.
 		arr.RemoveAt(Manager.highScoreRecordMax);
 		// Only a new first place is sent to the leaderboard. The board name gets "Classic"
 		// appended for gameMode 0 and the bare stage tag otherwise, which matches ShowLeaderBoard.
